@@ -978,7 +978,7 @@ void doSwipeClick()
         metAnim.SetBool("metWarning", true);
     }
 
-    if (scoreNum < 0)
+    if (scoreNum <= 0)
     {
         scoreNum = 0;
         gameSettings.levelSuccess = true;
@@ -1077,9 +1077,7 @@ void checkHits()
                             metAnim.SetBool("metWarning", true);
                         }
 
-                        // Here only a value below zero ends the level, unlike the <= 0 check in
-                        // doDoubleClick and OnTriggerEnter2D.
-                        if (scoreNum < 0)
+                        if (scoreNum <= 0)
                         {
                             scoreNum = 0;
                             gameSettings.levelSuccess = true;

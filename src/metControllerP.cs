@@ -1133,7 +1133,7 @@ public class metControllerP : MonoBehaviour
 		{
 			metAnim.SetBool("metWarning",true);
 		}
-		if(scoreNum < 0 && !gameSettings.challengeLevel)
+		if(scoreNum <= 0 && !gameSettings.challengeLevel)
 		{
 			scoreNum = 0;
 			gameSettings.levelSuccess = true;
@@ -1178,7 +1178,7 @@ public class metControllerP : MonoBehaviour
 						{
 							metAnim.SetBool("metWarning",true);
 						}
-						if(scoreNum < 0 && !gameSettings.challengeLevel)
+						if(scoreNum <= 0 && !gameSettings.challengeLevel)
 						{
 							scoreNum = 0;
 							gameSettings.levelSuccess = true;

@@ -1000,9 +1000,7 @@ public class metControllerRP : MonoBehaviour
 		if (scoreNum <= meteorWarning && !gameSettings.challengeLevel) {
 			metAnim.SetBool("metWarning",true);
 		}
-		// The win check here uses < 0 where checkHits uses <= 0, so in normal levels the counter
-		// has to go one step past zero before endGame starts from here.
-		if (scoreNum < 0 && !gameSettings.challengeLevel) {
+		if (scoreNum <= 0 && !gameSettings.challengeLevel) {
 			scoreNum = 0;
 			gameSettings.levelSuccess = true;
 			StartCoroutine(endGame());
@@ -1035,7 +1033,7 @@ public class metControllerRP : MonoBehaviour
 				if (scoreNum <= meteorWarning && !gameSettings.challengeLevel) {
 					metAnim.SetBool("metWarning",true);
 				}
-				if (scoreNum < 0 && !gameSettings.challengeLevel) {
+				if (scoreNum <= 0 && !gameSettings.challengeLevel) {
 					scoreNum = 0;
 					gameSettings.levelSuccess = true;
 					StartCoroutine(endGame());

@@ -338,6 +338,9 @@ public class radialmetController : MonoBehaviour
     if (gameSettings.challengeLevel && beamDone.Count == 0){
       resetBeam();
     }
+    if (beamDone.Count == 0){
+      return;
+    }
     bool doBeam = false;
     if (!beamDone.Contains(ind)){
       doBeam = true;
@@ -345,7 +348,6 @@ public class radialmetController : MonoBehaviour
     // If the chosen light is already removed, the first light still in beamDone is aimed at
     // instead.
     if (doBeam){
-      // If beamDone is empty outside challenge mode, this index is out of range.
       spaceNum = beamDone[0];
       ind = spaceNum;
     }
@@ -403,11 +405,6 @@ public class radialmetController : MonoBehaviour
 	          scoreNum++;
 	        }
 	      }
-        // On a normal level this is a second decrement after the one above, so an unhit meteor
-        // reaching the flock lowers the count by two. The count stops at zero.
-        if (scoreNum > 0 && !gameSettings.challengeLevel){
-          scoreNum--;
-        }
 	      score.text = scoreNum.ToString();
       }
       if ((scoreNum <= meteorWarning) && !gameSettings.challengeLevel){
@@ -638,8 +635,6 @@ public class radialmetController : MonoBehaviour
                 score.text = scoreNum.ToString();
 	            }
 	          }
-	          // On a normal level, at zero the else branch adds one to the count instead of taking
-	          // one away.
 	          if(hitObject.gameObject.name == "crosshair"){
               fxHelper.Instance.explosion(wp);
               crosshairSprite.transform.position = crossPosition;
@@ -647,7 +642,7 @@ public class radialmetController : MonoBehaviour
               if (!gameEnded){
 	              if (scoreNum > 0 && !gameSettings.challengeLevel){
 	                scoreNum--;
-	              }else {
+	              }else if (gameSettings.challengeLevel){
 	                scoreNum++;
 	              }
 	            }
