@@ -10,13 +10,20 @@ using Xunit;
 
 static class Play {
 	public static List<string> log = new List<string>();
+	static Dictionary<FieldInfo, object> defaults;
 
-	/// <summary>A new run of the game, as the main menu starts a level; prefs are key=value lines saved by an earlier run.</summary>
-	public static Level start(string controller, string level, string difficulty = "normal", bool challenge = false, params string[] prefs) {
-		string file = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
-		File.WriteAllLines(file, prefs);
-		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", file);
-		typeof(gameSettings).TypeInitializer.Invoke(null, null);
+	static object copy(object value) {
+		return value is Array ? ((Array)value).Clone() : value;
+	}
+
+	/// <summary>A level started as the main menu would, on a fresh PlayerPrefs file and gameSettings' first values.</summary>
+	public static Level start(string controller, string level, string difficulty = "normal", bool challenge = false) {
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt"));
+		if (defaults == null) {
+			defaults = new Dictionary<FieldInfo, object>();
+			foreach (FieldInfo f in typeof(gameSettings).GetFields()) defaults[f] = copy(f.GetValue(null));
+		}
+		foreach (KeyValuePair<FieldInfo, object> kv in defaults) kv.Key.SetValue(null, copy(kv.Value));
 		gameSettings.difficultyLevel = difficulty;
 		gameSettings.challengeLevel = challenge;
 		log.Clear();
