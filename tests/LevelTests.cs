@@ -141,8 +141,7 @@ public class LevelTests {
 		Play.started(l);
 		GameObject cross = l.find("crosshair");
 		Vector3 home = cross.transform.position;
-		BoxCollider2D box = cross.GetComponent<BoxCollider2D>();
-		Play.until(l, () => cross.transform.position.y == 4f && Physics2D.OverlapPoint(cross.transform.position, 1) == box);
+		Play.untilTappable(l, cross, () => cross.transform.position.y == 4f);
 		GameObject light = null;
 		for (int i = 1; i <= 3; i++)
 			if (l.find("pinkLight" + i).transform.position.x == cross.transform.position.x) light = l.find("pinkLight" + i);
@@ -150,7 +149,7 @@ public class LevelTests {
 		Assert.Equal(Color.red, light.GetComponent<SpriteRenderer>().color);
 		Assert.Equal(home.y, cross.transform.position.y);
 		Assert.Equal(99, c.scoreNum);
-		Play.until(l, () => Physics2D.OverlapPoint(cross.transform.position, 1) == box);
+		Play.untilTappable(l, cross, () => true);
 		Play.tap(l, cross);
 		Assert.False(light.renderer.enabled);
 		Assert.Equal(98, c.scoreNum);
@@ -313,8 +312,7 @@ public class LevelTests {
 		c.sheepNum = 100;
 		Play.started(l);
 		GameObject cross = l.find("crosshair");
-		BoxCollider2D box = cross.GetComponent<BoxCollider2D>();
-		Play.until(l, () => cross.transform.position.y == 4f && Physics2D.OverlapPoint(cross.transform.position, 1) == box);
+		Play.untilTappable(l, cross, () => cross.transform.position.y == 4f);
 		bool left = cross.transform.position.x == l.find("pinkLight1").transform.position.x;
 		Play.tap(l, cross);
 		Assert.Equal(99, c.scoreNum);
@@ -322,7 +320,7 @@ public class LevelTests {
 		Assert.True(c.rightRockList[0].GetComponent<Animator>().GetBool("rockMove") == !left);
 
 		c.scoreNum = 41;
-		Play.until(l, () => Physics2D.OverlapPoint(cross.transform.position, 1) == box);
+		Play.untilTappable(l, cross, () => true);
 		Play.tap(l, cross);
 		Play.until(l, () => Play.get<int>(c, "phase") == 2);
 		Play.until(l, () => cross.transform.position.y == 4f && cross.transform.position.x > l.find("pinkLight2").transform.position.x);

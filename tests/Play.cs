@@ -70,6 +70,11 @@ static class Play {
 		return found;
 	}
 
+	/// <summary>Waits until the condition holds and a tap on the object would find it, not a meteor in front of it.</summary>
+	public static void untilTappable(Level l, GameObject go, Func<bool> condition) {
+		until(l, () => condition() && Physics2D.OverlapPoint(go.transform.position, 1) == go.GetComponent<BoxCollider2D>());
+	}
+
 	public static void tap(Level l, GameObject go) {
 		Vector3 p = Level.screenOf(go);
 		l.tap(p.x, p.y);

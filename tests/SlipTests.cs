@@ -21,7 +21,7 @@ public class SlipTests {
 			Play.started(l);
 			GameObject cross = l.find("crosshair");
 			c.scoreNum = 0;
-			Play.until(l, () => Physics2D.OverlapPoint(cross.transform.position, 1) == cross.GetComponent<BoxCollider2D>());
+			Play.untilTappable(l, cross, () => true);
 			Play.tap(l, cross);
 			Assert.Equal(challenge ? 1 : 0, c.scoreNum);
 		}
