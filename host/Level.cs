@@ -52,9 +52,7 @@ public class Level {
 		menuObject.AddComponent<AudioSource>();
 		menu = menuObject.AddComponent<touchController>();
 		new GameObject("fxHelper").AddComponent<fxHelper>();
-		GameObject flock = fieldObject("sheepObject", typeof(GameObject));
-		flock.AddComponent<Animator>();
-		flock.AddComponent<mobControl>();
+		fieldObject("sheepObject", typeof(GameObject)).AddComponent<mobControl>();
 		fill(controller);
 		fill(menu);
 	}
@@ -220,7 +218,7 @@ public class Level {
 		StringBuilder text = new StringBuilder();
 		foreach (GameObject go in Engine.scene) {
 			SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
-			if (GameObject.Find(go.name) == go && sr && sr.enabled) {
+			if (go.activeInHierarchy && sr && sr.enabled) {
 				Vector3 p = screenOf(go);
 				text.AppendLine(go.name + " at " + Math.Round(p.x) + " " + Math.Round(p.y));
 			}

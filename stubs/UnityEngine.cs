@@ -60,7 +60,7 @@ namespace UnityEngine {
 
 		public Transform transform { get; private set; }
 		public bool activeSelf { get { return active; } }
-		internal bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public void SetActive(bool value) { active = value; }
 
 		public T GetComponent<T>() where T : Component {
