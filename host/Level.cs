@@ -220,7 +220,12 @@ public class Level {
 			SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
 			if (go.activeInHierarchy && sr && sr.enabled) {
 				Vector3 p = screenOf(go);
-				text.AppendLine(go.name + " at " + Math.Round(p.x) + " " + Math.Round(p.y));
+				string own = null;
+				foreach (KeyValuePair<string, GameObject> f in fieldObjects)
+					if (f.Value == go) own = spriteName(f.Key);
+				string swapped = sr.sprite && own != null && sr.sprite.name != own ? " " + sr.sprite.name : "";
+				string tint = sr.color != Color.white ? " " + sr.color.r + " " + sr.color.g + " " + sr.color.b : "";
+				text.AppendLine(go.name + " at " + Math.Round(p.x) + " " + Math.Round(p.y) + swapped + tint);
 			}
 			UILabel label = go.GetComponent<UILabel>();
 			if (label) text.AppendLine("label " + go.name + (label.enabled ? ": " : " (hidden): ") + label.text.Replace("\n", " / "));
