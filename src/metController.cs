@@ -382,7 +382,7 @@ public class metController : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D col) {
 		
-		if (col.gameObject.renderer.enabled) {
+		if (col.gameObject.renderer.enabled && !col.name.Contains("missile")) {
 			
 			// Landings do not change the score on level 13.
 			if (Application.loadedLevelName != "level13" && !gameEnded) {
@@ -431,7 +431,7 @@ public class metController : MonoBehaviour {
 		}
 		
 		// A recycled meteor becomes visible again here. Meteor 1 is the only one that can turn
-		// hot, and only after its hot timer has run out.
+		// hot, and only after its hot timer has run out; its next recycle turns it white again.
 		if (col.gameObject.name.Contains("meteor") && !gameEnded) {
 			col.gameObject.renderer.enabled = true;
 			col.gameObject.particleSystem.enableEmission = true;
@@ -442,6 +442,8 @@ public class metController : MonoBehaviour {
 					checkHot();
 					colorDone = true;
 				}
+				else
+					whiteMeteor();
 			}
 			
 			// Level 13: when the spaceman timer expires, the crosshair is moved onto the pink
@@ -464,11 +466,10 @@ public class metController : MonoBehaviour {
 			}
 		}
 		else if (col.name.Contains("missile")) {
-			// A missile that reaches the trigger is hidden, and the oldest entry in the shared
-			// list is dropped, assuming missiles arrive in the order they were fired.
+			// A missile that reaches the trigger is hidden and taken off the shared list.
 			col.gameObject.renderer.enabled = false;
 			if (fxHelper.Instance.missileList.Count > 0)
-				fxHelper.Instance.missileList.RemoveAt(0);
+				fxHelper.Instance.missileList.Remove(col.gameObject);
 		}
 	}
 	
@@ -632,15 +633,15 @@ public class metController : MonoBehaviour {
 					if (col) {
 						// Tapping a hot meteor 1 ends the round as a loss, because levelSuccess is
 						// not set here.
-						if (col.gameObject.name.Contains("meteor") && col.gameObject.renderer) {
+						if (col.gameObject.name.Contains("meteor") && col.gameObject.renderer.enabled) {
 							if (col.gameObject.name == "meteor grey1r_0" || col.gameObject.name == "meteor_0") {
 								if (gameSettings.hotMeteor) {
 									if (gameSettings.sound == 1)
 										redHitSound.Play();
 									fxHelper.Instance.whiteFlash ();
-									StartCoroutine(endGame());	//player loses
 									if (gameSettings.sound == 1)
 										AndroidNativeAudio.play(soundID, 1f, -1f, 1, 0, 1f);
+									StartCoroutine(endGame());	//player loses
 								}
 								else {
 									if (gameSettings.sound == 1)

@@ -587,7 +587,8 @@ public class metControllerBoss : MonoBehaviour
                 if(!gameEnded)
                 {
                     scoreNum--;
-                    AlienExplosion.Play();
+                    if(gameSettings.sound == 1)
+                        AlienExplosion.Play();
                 }
             }
 
@@ -703,13 +704,16 @@ public class metControllerBoss : MonoBehaviour
             col.gameObject.particleSystem.enableEmission = true;
 
             // On the hot level, after the random delay, the next meteor respawn turns meteor1 red
-            // (when it is outside the y band) and schedules the next delay.
+            // (when it is outside the y band) and schedules the next delay. Otherwise meteor1's own
+            // respawn turns it white again.
             if(hotLevel && !colorDone)
             {
                 redMeteor();
                 checkHot();
                 colorDone = true;
             }
+            else if(col.gameObject == meteor1)
+                whiteMeteor();
         }
         else if(col.gameObject.name.Contains("missile")) //Deletes the missile after impact on the meteor
         {
@@ -867,7 +871,7 @@ public class metControllerBoss : MonoBehaviour
 
                     if(col)
                     {
-                        if(col.gameObject.name.Contains("meteor") && col.gameObject.renderer)
+                        if(col.gameObject.name.Contains("meteor") && col.gameObject.renderer.enabled)
                         {
                             // This ends the level without setting levelSuccess, so the game ends
                             // on the saved gameSettings result rather than a win.

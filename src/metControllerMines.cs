@@ -838,6 +838,10 @@ public class metControllerMines : MonoBehaviour
 					checkHot();
 					colorDone = true;
 				}
+				else
+				{
+					whiteMeteor();
+				}
 			}
 		}
 		else if( col.gameObject.name.Contains("missile"))
@@ -846,8 +850,7 @@ public class metControllerMines : MonoBehaviour
 	
 			if(fxHelper.Instance.missileList.Count > 0)
 			{
-				// Removes the first entry of the missile list, not a lookup of this missile.
-				fxHelper.Instance.missileList.RemoveAt(0);
+				fxHelper.Instance.missileList.Remove(col.gameObject);
 			}
 			
 		}
@@ -1015,10 +1018,15 @@ public class metControllerMines : MonoBehaviour
 					// checks hit
 					if (hit)
 	  				{
-						if (hit.gameObject.name.Contains("meteor") && hit.gameObject.renderer)
+						if (hit.gameObject.name.Contains("meteor") && hit.gameObject.renderer.enabled)
 						{
 							// Tapping the first meteor while it is hot ends the game, but the rest
 							// of the hit is still processed.
+							if (gameSettings.sound == 1)
+							{
+								AndroidNativeAudio.play(soundID,1f,-1.0f,1,0,1);
+							}
+							
 							if (hit.gameObject.name == "meteor_0" || hit.gameObject.name == "minemeteor_0")
 							{
 								if (gameSettings.hotMeteor)
@@ -1026,11 +1034,6 @@ public class metControllerMines : MonoBehaviour
 									fxHelper.Instance.whiteFlash();
 									StartCoroutine(endGame());
 								}
-							}
-							
-							if (gameSettings.sound == 1)
-							{
-								AndroidNativeAudio.play(soundID,1f,-1.0f,1,0,1);
 							}
 							
 							hit.gameObject.renderer.enabled = false;

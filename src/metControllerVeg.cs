@@ -305,7 +305,7 @@ public class metControllerVeg : MonoBehaviour {
 		bool sheepHit = false;
 		// A visible meteor reached the ground, so it counts against the player. A meteor hidden by
 		// a tap only gets recycled.
-		if (col.gameObject.renderer.enabled) {
+		if (col.gameObject.renderer.enabled && !col.name.Contains("missile")) {
 			if (!gameEnded) {
 				if (!gameSettings.challengeLevel) {
 					scoreNum--;
@@ -332,12 +332,10 @@ public class metControllerVeg : MonoBehaviour {
 				fxHelper.Instance.gExplosion(new Vector3(col.gameObject.transform.position.x,-6,0));
 				sheepHit = true;
 				if (Application.loadedLevelName == "level1") {
-					destroySheep ();
 				}
 				else if (Application.loadedLevelName == "level3") {
 				}
 				else if (Application.loadedLevelName == "level6") {
-					destroySheep ();
 				}
 			}
 		}
@@ -358,16 +356,20 @@ public class metControllerVeg : MonoBehaviour {
 
 			// Recycled meteors are made visible again before they re-enter from the top.
 			col.gameObject.renderer.enabled=true;
+			col.gameObject.particleSystem.enableEmission=true;
 			if(hotLevel && !colorDone) {
 				redMeteor();
 				checkHot ();
 				colorDone=true;
 			}
+			else if (col.gameObject == meteor1) {
+				whiteMeteor();
+			}
 		}
 		else if(col.gameObject.name.Contains("missile")) {
 			col.gameObject.renderer.enabled=false;
 			if (fxHelper.Instance.missileList.Count > 0) {
-				fxHelper.Instance.missileList.RemoveAt(0) ;
+				fxHelper.Instance.missileList.Remove(col.gameObject);
 			}
 		}
 		if (sheepHit) {
@@ -573,7 +575,7 @@ public class metControllerVeg : MonoBehaviour {
 					// The hit will return null if it does not detect anything.
 					if(hit) {
 						// Check whether the touched object is a meteor
-						if(hit.gameObject.name.Contains("meteor") && hit.gameObject.renderer) {
+						if(hit.gameObject.name.Contains("meteor") && hit.gameObject.renderer.enabled) {
 							if (gameSettings.sound == 1) {
 								AndroidNativeAudio.play(soundID, 1.0f, -1.0f, 1, 0, 1.0f);
 							}

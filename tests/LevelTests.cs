@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 public class LevelTests {
-	static Vector3 freeSpot(Level l) {
+	internal static Vector3 freeSpot(Level l) {
 		foreach (Vector2 p in new[] { new Vector2(20, 400), new Vector2(460, 400), new Vector2(20, 250), new Vector2(460, 250), new Vector2(20, 550), new Vector2(460, 550) })
 			if (!Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(p), 1)) return p;
 		throw new System.Exception("no free spot");
