@@ -603,7 +603,7 @@ void OnTriggerEnter2D(Collider2D col)
 {
     // A hidden renderer means the player already destroyed this meteor. It still passes through
     // here to be recycled, but it does not count as a landing.
-    if (col.gameObject.GetComponent<Renderer>().enabled)
+    if (col.gameObject.GetComponent<Renderer>().enabled && !col.name.Contains("missile"))
     {
         if (!gameEnded)
         {
@@ -720,14 +720,17 @@ void OnTriggerEnter2D(Collider2D col)
             checkHot();
             colorDone = true;
         }
+        else if (col.gameObject == meteor1)
+        {
+            whiteMeteor();
+        }
     }
     else if (col.gameObject.name.Contains("missile"))
     {
         col.gameObject.GetComponent<Renderer>().enabled = false;
-        // Missiles are removed in the order they were added, on the assumption that the oldest one
-        // arrives first.
+        // The missile that arrived is taken off the list.
         if (fxHelper.Instance.missileList.Count > 0)
-            fxHelper.Instance.missileList.RemoveAt(0);
+            fxHelper.Instance.missileList.Remove(col.gameObject);
     }
     // The phase 3 check comes first, so the phase 1→2 switch and the 2→3 switch cannot both happen
     // on the same collision.
@@ -946,7 +949,7 @@ void checkSwipe()
         swipeCollider = Physics2D.OverlapPoint(touchPos, 1);
         if (swipeCollider)
         {
-            if ((swipeCollider.gameObject.name).Contains("meteor") && swipeCollider.gameObject.GetComponent<Renderer>())
+            if ((swipeCollider.gameObject.name).Contains("meteor") && swipeCollider.gameObject.GetComponent<Renderer>().enabled)
             {
                 swipeHit = true;
             }
@@ -999,7 +1002,7 @@ void doDoubleClick()
     Vector3 wp = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
     Vector2 touchPos = new Vector2(wp.x, wp.y);
     Collider2D hit = Physics2D.OverlapPoint(touchPos, 1);
-    if (hit && hit.gameObject.name == lastName && (hit.gameObject.name).Contains("meteor") && hit.gameObject.GetComponent<Renderer>())
+    if (hit && hit.gameObject.name == lastName && (hit.gameObject.name).Contains("meteor") && hit.gameObject.GetComponent<Renderer>().enabled)
     {
 
         hit.gameObject.GetComponent<Renderer>().enabled = false;
@@ -1051,7 +1054,7 @@ void checkHits()
                 if (hit)
                 {
 
-                    if ((hit.gameObject.name).Contains("meteor") && hit.gameObject.GetComponent<Renderer>())
+                    if ((hit.gameObject.name).Contains("meteor") && hit.gameObject.GetComponent<Renderer>().enabled)
                     {
                         // Tapping the red hot meteor ends the game without setting levelSuccess.
                         // The meteor is still destroyed below.

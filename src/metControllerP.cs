@@ -335,10 +335,10 @@ public class metControllerP : MonoBehaviour
 			// own set once and then recycles it.
 			if(phase == 1)
 			{
-				// meteor1 inactive is taken as the whole set being inactive, so all five are
-				// switched on together. touchRelease is reset so a touch held from the previous
+				// meteor1 inactive before the phase ends is taken as the whole set being inactive,
+				// so all five are switched on together. touchRelease is reset so a touch held from the previous
 				// phase counts as new.
-				if(!meteor1.activeSelf)
+				if(!meteor1.activeSelf && !normalPhaseEnded)
 				{
 					meteor1.SetActive(true);
 					meteor2.SetActive(true);
@@ -479,7 +479,7 @@ public class metControllerP : MonoBehaviour
 			}
 			else if (phase == 2)
 			{
-				if(!bigMeteor1.activeSelf)
+				if(!bigMeteor1.activeSelf && !bigPhaseEnded)
 				{
 					bigMeteor1.SetActive(true);
 					bigMeteor2.SetActive(true);
@@ -555,7 +555,7 @@ public class metControllerP : MonoBehaviour
 			}
 			else if (phase == 3)
 			{
-				if(!meteorIcicle1.activeSelf)
+				if(!meteorIcicle1.activeSelf && !iciclePhaseEnded)
 				{
 					meteorIcicle1.SetActive(true);
 					meteorIcicle2.SetActive(true);
@@ -751,7 +751,7 @@ public class metControllerP : MonoBehaviour
 	{
 		// A hidden renderer means the meteor was already destroyed by the player, so ground
 		// contact then costs nothing and only recycles it.
-		if (col.gameObject.renderer.enabled) 
+		if (col.gameObject.renderer.enabled && !col.name.Contains("missile")) 
 		{
 			if(!gameEnded)
 			{
@@ -871,20 +871,23 @@ public class metControllerP : MonoBehaviour
 				checkHot();
 				colorDone = true;
 			}
+			else if(col.gameObject == meteor1)
+			{
+				whiteMeteor();
+			}
 		}
 		else if(col.gameObject.name.Contains("missile"))
 		{
-			// A missile reaching the ground is hidden and the first list entry is dropped.
+			// A missile reaching the ground is hidden and taken off the list.
 			col.gameObject.renderer.enabled = false;
 			if(fxHelper.Instance.missileList.Count > 0)
 			{
-				fxHelper.Instance.missileList.RemoveAt(0);
+				fxHelper.Instance.missileList.Remove(col.gameObject);
 			}
 		}
 
 		// Normal mode ends small meteors at 120 left and big meteors at 80 left. Challenge mode
-		// ends them at exact counts per 200-point cycle: 80, 120 and 200 plus 200 times
-		// phaseCount.
+		// ends them once the count reaches 80, 120 and 200 plus 200 times phaseCount.
 		if(!gameSettings.challengeLevel)
 		{
 			if(scoreNum <= phase3Num && phase == 2)
@@ -898,15 +901,15 @@ public class metControllerP : MonoBehaviour
 		}
 		else
 		{
-			if(scoreNum == phaseCount*200+200 && phase == 3)
+			if(scoreNum >= phaseCount*200+200 && phase == 3)
 			{
 				iciclePhaseEnded = true;
 			}
-			else if(scoreNum == phaseCount*200+120 && phase == 2)
+			else if(scoreNum >= phaseCount*200+120 && phase == 2)
 			{
 				bigPhaseEnded = true;
 			}
-			else if(scoreNum == phaseCount*200+80 && phase == 1)
+			else if(scoreNum >= phaseCount*200+80 && phase == 1)
 			{
 				normalPhaseEnded = true;
 			}
@@ -1100,7 +1103,7 @@ public class metControllerP : MonoBehaviour
 			{
 				if(swipeCollider.gameObject.name.Contains("meteor"))
 				{
-					if(swipeCollider.gameObject.renderer)
+					if(swipeCollider.gameObject.renderer.enabled)
 					{
 						swipeHit = true;
 					}
@@ -1153,7 +1156,7 @@ public class metControllerP : MonoBehaviour
 			{
 				if(meteor.gameObject.name.Contains("meteor"))
 				{
-					if(meteor.gameObject.renderer)
+					if(meteor.gameObject.renderer.enabled)
 					{
 						meteor.gameObject.renderer.enabled = false;
 						meteor.gameObject.particleSystem.enableEmission = false;
@@ -1206,7 +1209,7 @@ public class metControllerP : MonoBehaviour
 					{
 						if(meteor.gameObject.name.Contains("meteor"))
 						{
-							if(meteor.gameObject.renderer)
+							if(meteor.gameObject.renderer.enabled)
 							{
 								// Tapping this meteor while it is red ends the game.
 								if(meteor.gameObject.name == "meteor grey1r_0")

@@ -334,7 +334,7 @@ public class metControllerRP : MonoBehaviour
 			checkMissiles();
 
 			if ((phase == 1 || phase == 3) || phase == 6) {
-				if (!meteor1.activeSelf) {
+				if (!meteor1.activeSelf && !normalPhaseEnded) {
 					meteor1.SetActive(true);
 					meteor2.SetActive(true);
 					meteor3.SetActive(true);
@@ -468,7 +468,7 @@ public class metControllerRP : MonoBehaviour
 				meteor5.transform.position = Camera.main.ScreenToWorldPoint (screenPos5);
 				meteor5.transform.position = new Vector3 (meteor5.transform.position.x, meteor5.transform.position.y, 0f);
 			} else if (phase == 2 || phase == 5) {
-				if (!bigMeteor1.activeSelf) {
+				if (!bigMeteor1.activeSelf && !bigPhaseEnded) {
 					bigMeteor1.SetActive(true);
 					bigMeteor2.SetActive(true);
 					bigMeteor3.SetActive(true);
@@ -542,7 +542,7 @@ public class metControllerRP : MonoBehaviour
 				bigMeteor3.transform.position = Camera.main.ScreenToWorldPoint (screenPosBig3);
 				bigMeteor3.transform.position = new Vector3 (bigMeteor3.transform.position.x, bigMeteor3.transform.position.y, 0f);
 			} else if (phase == 4 ) {
-				if (!meteorIcicle1.activeSelf) {
+				if (!meteorIcicle1.activeSelf && !carrotPhaseEnded) {
 					meteorIcicle1.SetActive(true);
 					meteorIcicle2.SetActive(true);
 					meteorIcicle3.SetActive(true);
@@ -712,7 +712,7 @@ public class metControllerRP : MonoBehaviour
 	/// sheep; hidden ones, already destroyed by the player, are only recycled.
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D col) {
-		if (col.gameObject.renderer.enabled == true) {
+		if (col.gameObject.renderer.enabled == true && !col.name.Contains("missile")) {
 			if (!gameEnded) {
 				if (!gameSettings.challengeLevel)
 					scoreNum--;
@@ -793,11 +793,13 @@ public class metControllerRP : MonoBehaviour
 				redMeteor();
 				checkHot();
 				colorDone = true;
+			} else if (col.gameObject == meteor1) {
+				whiteMeteor();
 			}
 		} else if (col.gameObject.name.Contains("missile")) {
 			col.gameObject.renderer.enabled = false;
 			if (fxHelper.Instance.missileList.Count > 0)
-				fxHelper.Instance.missileList.RemoveAt(0);
+				fxHelper.Instance.missileList.Remove(col.gameObject);
 		}
 
 		// Normal levels count down from scoreNum: the wave advances at 160, 145, 100, 60 and 20
@@ -815,17 +817,17 @@ public class metControllerRP : MonoBehaviour
 				normalPhaseEnded = true;
 			}
 		} else {
-			if (scoreNum == (phaseCount * 200) + 200 && phase == 6) {
+			if (scoreNum >= (phaseCount * 200) + 200 && phase == 6) {
 				normalPhaseEnded = true;
-			} else if (scoreNum == (phaseCount * 200) + 180 && phase == 5) {
+			} else if (scoreNum >= (phaseCount * 200) + 180 && phase == 5) {
 				bigPhaseEnded = true;
-			} else if (scoreNum == (phaseCount * 200) + 140 && phase == 4) {
+			} else if (scoreNum >= (phaseCount * 200) + 140 && phase == 4) {
 				carrotPhaseEnded = true;
-			} else if (scoreNum == (phaseCount * 200) + 100 && phase == 3) {
+			} else if (scoreNum >= (phaseCount * 200) + 100 && phase == 3) {
 				normalPhaseEnded = true;
-			} else if (scoreNum == (phaseCount * 200) + 55 && phase == 2) {
+			} else if (scoreNum >= (phaseCount * 200) + 55 && phase == 2) {
 				bigPhaseEnded = true;
-			} else if (scoreNum == (phaseCount * 200) + 40 && phase == 1) {
+			} else if (scoreNum >= (phaseCount * 200) + 40 && phase == 1) {
 				normalPhaseEnded = true;
 			}
 		}
@@ -975,7 +977,7 @@ public class metControllerRP : MonoBehaviour
 			Vector2 touchPos = new Vector2(wp.x, wp.y);
 			swipeCollider = Physics2D.OverlapPoint(touchPos, 1);
 			if (swipeCollider) {
-				if (swipeCollider.transform.gameObject.name.Contains("meteor") && swipeCollider.gameObject.renderer) {
+				if (swipeCollider.transform.gameObject.name.Contains("meteor") && swipeCollider.gameObject.renderer.enabled) {
 					swipeHit = true;
 				}
 			}
@@ -1013,7 +1015,7 @@ public class metControllerRP : MonoBehaviour
 		Vector2 touchPos = new Vector2(wp.x, wp.y);
 		Collider2D hit = Physics2D.OverlapPoint(touchPos, 1);
 		if (hit) {
-			if (hit.transform.gameObject.name == lastName && hit.transform.gameObject.name.Contains("meteor") && hit.transform.gameObject.renderer) {
+			if (hit.transform.gameObject.name == lastName && hit.transform.gameObject.name.Contains("meteor") && hit.transform.gameObject.renderer.enabled) {
 			
 				hit.transform.transform.gameObject.renderer.enabled = false;
 				fxHelper.Instance.potatoExplosion(wp);
@@ -1056,7 +1058,7 @@ public class metControllerRP : MonoBehaviour
 				Collider2D hit = Physics2D.OverlapPoint(touchPos, 1);
 			
 				if (hit) {
-					if (hit.transform.gameObject.name.Contains("meteor") && hit.transform.gameObject.renderer) {
+					if (hit.transform.gameObject.name.Contains("meteor") && hit.transform.gameObject.renderer.enabled) {
 
 						if (gameSettings.sound == 1) {
 							AndroidNativeAudio.play(soundID, 1f, -1f, 1, 0, 1f);

@@ -3,15 +3,15 @@ using UnityEngine;
 using Xunit;
 
 public class FallingTests {
-	static GameObject fire(Level l, float y) {
+	internal static GameObject fire(Level l, float y) {
 		float x = Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(new Vector2(20, y)), 1) ? 460 : 20;
 		l.tap(x, y);
 		return fxHelper.Instance.missileList[fxHelper.Instance.missileList.Count - 1];
 	}
 
-	[Fact]
-	public void a_landed_missile_leaves_the_list_in_any_order_and_costs_nothing() {
-		foreach (string controller in new[] { "metController", "metControllerVeg", "metControllerMines" }) {
+	/// <summary>A missile that lands costs nothing, and the one that landed is the one taken off the list.</summary>
+	internal static void missilesLand(params string[] controllers) {
+		foreach (string controller in controllers) {
 			Level l = Play.started(Play.start(controller, "level3"));
 			Play.freeze(l);
 			int before = Play.get<int>(l.controller, "scoreNum");
@@ -21,6 +21,11 @@ public class FallingTests {
 			Assert.Equal(new[] { high }, fxHelper.Instance.missileList.ToArray());
 			if (controller != "metControllerMines") Assert.Equal(before, Play.get<int>(l.controller, "scoreNum"));
 		}
+	}
+
+	[Fact]
+	public void a_landed_missile_leaves_the_list_in_any_order_and_costs_nothing() {
+		missilesLand("metController", "metControllerVeg", "metControllerMines");
 	}
 
 	[Fact]
@@ -37,9 +42,8 @@ public class FallingTests {
 	}
 
 	/// <summary>Meteor 1 turns hot when the timer runs out and white again at its next recycle.</summary>
-	[Fact]
-	public void the_hot_meteor_is_white_again_after_its_next_fall() {
-		foreach (string controller in new[] { "metController", "metControllerMines" }) {
+	internal static void hotTurnsWhite(params string[] controllers) {
+		foreach (string controller in controllers) {
 			Level l = Play.start(controller, controller == "metControllerMines" ? "level10" : "level2");
 			GameObject hot = Play.get<GameObject>(l.controller, "meteor1");
 			Play.set(l.controller, "hotMin", 0.5f);
@@ -47,12 +51,19 @@ public class FallingTests {
 			Play.started(l);
 			Play.set(l.controller, "hotMin", 1000f);
 			Play.set(l.controller, "hotMax", 1000f);
+			if (controller == "metControllerRP") ((metControllerRP)l.controller).sheepNum = -100;
 			Play.until(l, () => gameSettings.hotMeteor && Play.onScreen(hot));
-			Play.until(l, () => hot.transform.position.y > 8f);
+			float y = hot.transform.position.y;
+			Play.until(l, () => { bool recycled = hot.transform.position.y > y + 1f; y = hot.transform.position.y; return recycled; });
 			l.frame();
 			Assert.Equal(Color.white, hot.GetComponent<SpriteRenderer>().color);
 			Assert.False(gameSettings.hotMeteor);
 		}
+	}
+
+	[Fact]
+	public void the_hot_meteor_is_white_again_after_its_next_fall() {
+		hotTurnsWhite("metController", "metControllerMines");
 	}
 
 	[Fact]
