@@ -1056,6 +1056,10 @@ void checkHits()
 
                     if ((hit.gameObject.name).Contains("meteor") && hit.gameObject.GetComponent<Renderer>().enabled)
                     {
+                        if (gameSettings.sound == 1)
+                        {
+							AndroidNativeAudio.play(soundID, 1.0f, -1.0f, 1, 0, 1.0f);
+                        }
                         // Tapping the red hot meteor ends the game without setting levelSuccess.
                         // The meteor is still destroyed below.
                         if (hit.gameObject.name == "meteor grey1r_0" && gameSettings.hotMeteor)
@@ -1066,10 +1070,6 @@ void checkHits()
                         hit.gameObject.GetComponent<Renderer>().enabled = false;
                         hit.gameObject.GetComponent<ParticleSystem>().enableEmission = false;
                         fxHelper.Instance.explosion(wp);
-                        if (gameSettings.sound == 1)
-                        {
-							AndroidNativeAudio.play(soundID, 1.0f, -1.0f, 1, 0, 1.0f);
-                        }
                         if (!gameEnded)
                         {
                             scoreNum -= 1;

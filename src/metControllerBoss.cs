@@ -873,6 +873,8 @@ public class metControllerBoss : MonoBehaviour
                     {
                         if(col.gameObject.name.Contains("meteor") && col.gameObject.renderer.enabled)
                         {
+                            if(gameSettings.sound == 1)
+                            	AndroidNativeAudio.play (soundID, 1.0f, -1.0f, 1, 0, 1.0f);
                             // This ends the level without setting levelSuccess, so the game ends
                             // on the saved gameSettings result rather than a win.
                             if(col.gameObject.name == "meteor grey1r_0" && gameSettings.hotMeteor)
@@ -881,8 +883,6 @@ public class metControllerBoss : MonoBehaviour
                                 StartCoroutine(endGame());  //Game End Checker
 
                             }
-                            if(gameSettings.sound == 1)
-                            	AndroidNativeAudio.play (soundID, 1.0f, -1.0f, 1, 0, 1.0f);
 
                             // Hiding the renderer marks the meteor as destroyed. OnTriggerEnter2D
                             // then skips scoring when it reaches the trigger.

@@ -1211,6 +1211,10 @@ public class metControllerP : MonoBehaviour
 						{
 							if(meteor.gameObject.renderer.enabled)
 							{
+								if(gameSettings.sound == 1)
+								{
+									AndroidNativeAudio.play(soundID,1.0f,-1,1,0,1.0f);
+								}
 								// Tapping this meteor while it is red ends the game.
 								if(meteor.gameObject.name == "meteor grey1r_0")
 								{
@@ -1219,10 +1223,6 @@ public class metControllerP : MonoBehaviour
 										fxHelper.Instance.whiteFlash();
 										StartCoroutine(endGame());
 									}
-								}
-								if(gameSettings.sound == 1)
-								{
-									AndroidNativeAudio.play(soundID,1.0f,-1,1,0,1.0f);
 								}
 								meteor.gameObject.renderer.enabled = false;
 								meteor.gameObject.particleSystem.enableEmission = false;

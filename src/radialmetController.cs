@@ -378,10 +378,9 @@ public class radialmetController : MonoBehaviour
   }
   
   private void redMeteor(){
-    // The color changes only while the meteor is far off-screen, so the player never sees it
-    // switch.
-    if (meteor1.transform.position.y > 8 ||
-    (meteor1.transform.position.y < -7)){
+    // The color changes only while the meteor is off the left of the screen (it travels sideways
+    // at mid height), so the player never sees it switch.
+    if (Camera.main.WorldToScreenPoint(meteor1.transform.position).x < 0){
       SpriteRenderer spriteRenderer = meteor1.GetComponent<SpriteRenderer>();
       spriteRenderer.color =  Color.red;
     }
@@ -396,7 +395,7 @@ public class radialmetController : MonoBehaviour
    {
     // Only a visible collider costs the player. A meteor the player has tapped has its renderer
     // turned off, so it passes through without penalty and is still recycled below.
-    if (col.gameObject.renderer.enabled){
+    if (col.gameObject.renderer.enabled && !col.name.Contains("missile")){
       if (Application.loadedLevelName != "level5"){
 	      if (!gameEnded){
 	        if (!gameSettings.challengeLevel){
@@ -466,6 +465,8 @@ public class radialmetController : MonoBehaviour
         redMeteor();
         checkHot();
         colorDone = true;
+      }else if (col.gameObject == meteor1){
+        whiteMeteor();
       }
       if (Application.loadedLevelName == "level5"){
         if (!spaceDone){
@@ -489,9 +490,8 @@ public class radialmetController : MonoBehaviour
       col.gameObject.renderer.enabled = false;
       if (fxHelper.Instance.missileList.Count > 0)
       {
-        // A missile that hits is hidden and one entry is removed from the front of the list. The
-        // entry removed is the oldest missile, which may not be the one that collided.
-        fxHelper.Instance.missileList.RemoveAt(0);
+        // A missile that hits is hidden and taken off the list.
+        fxHelper.Instance.missileList.Remove(col.gameObject);
       }
     }
   }
@@ -601,14 +601,14 @@ public class radialmetController : MonoBehaviour
 	        if (hitObject){
 	          
 	          if (hitObject.gameObject.name.Contains("meteor")){
-	            if (hitObject.gameObject.renderer){
+	            if (hitObject.gameObject.renderer.enabled){
+                if (gameSettings.sound == 1){
+                  AndroidNativeAudio.play(soundID,1f,-1f,1,0,1f);
+                }
                 // Tapping the red meteor while it is hot ends the level without success.
                 if (hitObject.gameObject.name == "meteor grey1r_0" && gameSettings.hotMeteor){
                   fxHelper.Instance.whiteFlash();
                   StartCoroutine(endGame());
-                }
-                if (gameSettings.sound == 1){
-                  AndroidNativeAudio.play(soundID,1f,-1f,1,0,1f);
                 }
                 hitObject.gameObject.renderer.enabled = false;
                 hitObject.gameObject.particleSystem.enableEmission = false;

@@ -514,9 +514,9 @@ public class radialmetControllerAll : MonoBehaviour {
 	
 	private void redMeteor()
 	{
-		// Red is set only while meteor 1 is beyond these world y bounds, so the colour never
-		// changes on screen.
-		if((meteor1.transform.position.y > 8f) || (meteor1.transform.position.y < -7f))
+		// Red is set only while meteor 1 is off the left of the screen (it travels sideways at mid
+		// height), so the colour never changes on screen.
+		if(Camera.main.WorldToScreenPoint(meteor1.transform.position).x < 0)
 		{
 			SpriteRenderer sr = meteor1.GetComponent<SpriteRenderer>();
 			sr.color = Color.red;
@@ -578,7 +578,7 @@ public class radialmetControllerAll : MonoBehaviour {
 			bubbleAnim.SetBool("showBubble", false);
 		}
 		
-		if(col.gameObject.renderer.enabled)
+		if(col.gameObject.renderer.enabled && !col.name.Contains("missile"))
 		{
 			// This must run before meteorDestroy because it reads the spaceman sprite and puts the
 			// normal sprite back. A true result means a normal meteor got through; false means a
@@ -756,6 +756,10 @@ public class radialmetControllerAll : MonoBehaviour {
 				checkHot();
 				colorDone = true;
 			}
+			else if(col.gameObject == meteor1)
+			{
+				whiteMeteor();
+			}
 			
 			if(!spaceDone)
 			{
@@ -772,8 +776,7 @@ public class radialmetControllerAll : MonoBehaviour {
 			
 			if(fxHelper.Instance.missileList.Count > 0)
 			{
-				// This assumes the oldest missile in the list is the one that hit.
-				fxHelper.Instance.missileList.RemoveAt(0);
+				fxHelper.Instance.missileList.Remove(col.gameObject);
 			}
 		}
 		
@@ -1085,7 +1088,7 @@ public class radialmetControllerAll : MonoBehaviour {
 					Collider2D screenCol = Physics2D.OverlapPoint(tPos, 1);
 					if(screenCol)
 					{
-						if(screenCol.gameObject.name.Contains("meteor") && screenCol.gameObject.renderer)
+						if(screenCol.gameObject.name.Contains("meteor") && screenCol.gameObject.renderer.enabled)
 						{
 							//destroy meteorite
 							

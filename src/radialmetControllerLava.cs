@@ -351,9 +351,8 @@ public class radialmetControllerLava : MonoBehaviour {
 					zByWidth = 1.0f + (((float)scoreNum)/(float)maxScoreNum)*speedRatio;
 				}
 
-				// This is checked every frame, so endGame may be started on several frames before
-				// gameEnded stops input.
-				if(scoreNum <= 0 && !gameSettings.challengeLevel) {
+				// This is checked every frame until endGame sets gameEnded.
+				if(scoreNum <= 0 && !gameSettings.challengeLevel && !gameEnded) {
 					scoreNum = 0;
 					gameSettings.levelSuccess = true;
 					StartCoroutine(endGame());
@@ -618,9 +617,9 @@ public class radialmetControllerLava : MonoBehaviour {
 	
 	void redMeteor()
 	{
-		// The meteor is recoloured only while it is well off screen, so the change is not visible
-		// mid-flight.
-		if (meteor1.transform.position.y > 8 || meteor1.transform.position.y < -7) {
+		// The meteor is recoloured only while it is off the left of the screen (it travels sideways
+		// at mid height), so the change is not visible mid-flight.
+		if (Camera.main.WorldToScreenPoint(meteor1.transform.position).x < 0) {
 			SpriteRenderer theSpriteRenderer = meteor1.GetComponent<SpriteRenderer>();
 			theSpriteRenderer.color = Color.red;
 		}
@@ -637,7 +636,7 @@ public class radialmetControllerLava : MonoBehaviour {
 	/// hidden one (already tapped) is only recycled.
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D col) {
-		if (col.gameObject.renderer.enabled) {
+		if (col.gameObject.renderer.enabled && !col.name.Contains("missile")) {
 			if (gameSettings.sound == 1) {
 				bombSource.Play ();
 			}
@@ -686,6 +685,8 @@ public class radialmetControllerLava : MonoBehaviour {
 				redMeteor ();
 				checkHot ();
 				colorDone = true;
+			} else if (col.gameObject == meteor1) {
+				whiteMeteor ();
 			}
 
 			if (!spaceDone) {
@@ -811,13 +812,13 @@ public class radialmetControllerLava : MonoBehaviour {
 					// Only colliders on layer 0 (mask 1) can be hit by a tap.
 					Collider2D hit = Physics2D.OverlapPoint(touchPos, 1);
 					if (hit) {
-						if (hit.gameObject.name.Contains("meteor") && hit.gameObject.renderer) {
+						if (hit.gameObject.name.Contains("meteor") && hit.gameObject.renderer.enabled) {
+							if (gameSettings.sound == 1) {
+								AndroidNativeAudio.play (soundID,1.0f);
+							}
 							if (hit.gameObject.name == "meteor grey1r_0" && gameSettings.hotMeteor) {
 								fxHelper.Instance.whiteFlash();
 								StartCoroutine(endGame());
-							}
-							if (gameSettings.sound == 1) {
-								AndroidNativeAudio.play (soundID,1.0f);
 							}
 								// Hiding the renderer marks the meteor as destroyed.
 								// OnTriggerEnter2D then skips the sheep damage and makes it

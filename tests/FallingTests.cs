@@ -28,33 +28,48 @@ public class FallingTests {
 		missilesLand("metController", "metControllerVeg", "metControllerMines");
 	}
 
-	[Fact]
-	public void a_tapped_meteor_hidden_but_still_falling_is_not_hit_again() {
-		foreach (string controller in new[] { "metController", "metControllerVeg", "metControllerBoss" }) {
-			Level l = Play.started(Play.start(controller, controller == "metControllerBoss" ? "Episode1Boss" : "level3"));
-			GameObject m = Play.visible(l, "meteor");
-			Play.freeze(l);
-			int before = Play.get<int>(l.controller, "scoreNum");
-			Play.tap(l, m);
-			Play.tap(l, m);
-			Assert.Equal(before - 1, Play.get<int>(l.controller, "scoreNum"));
-		}
+	/// <summary>A second tap on a meteor already tapped and hidden, still falling under the finger, does nothing.</summary>
+	internal static void tapsOnce(string controller, string level) {
+		Level l = Play.started(Play.start(controller, level));
+		GameObject m = null;
+		Play.until(l, () => (m = Play.visible(l, "meteor")).GetComponent<SpriteRenderer>().sprite.name == "meteor");
+		Play.freeze(l);
+		Play.tap(l, m);
+		Play.tap(l, m);
+		int explosions = 0;
+		foreach (GameObject go in Engine.scene) if (go.name == "explosion") explosions++;
+		Assert.Equal(1, explosions);
 	}
 
-	/// <summary>Meteor 1 turns hot when the timer runs out and white again at its next recycle.</summary>
+	[Fact]
+	public void a_tapped_meteor_hidden_but_still_falling_is_not_hit_again() {
+		tapsOnce("metController", "level3");
+		tapsOnce("metControllerVeg", "level3");
+		tapsOnce("metControllerBoss", "Episode1Boss");
+	}
+
+	/// <summary>Meteor 1 turns hot when the timer runs out, and white again when it recycles with no hot period due.</summary>
 	internal static void hotTurnsWhite(params string[] controllers) {
 		foreach (string controller in controllers) {
 			Level l = Play.start(controller, controller == "metControllerMines" ? "level10" : "level2");
 			GameObject hot = Play.get<GameObject>(l.controller, "meteor1");
 			Play.set(l.controller, "hotMin", 0.5f);
 			Play.set(l.controller, "hotMax", 0.5f);
+			if (controller == "metControllerRP") Play.set(l.controller, "sheepNum", -100);
+			if (controller.StartsWith("radial")) Play.set(l.controller, "sheepNum", 100);
 			Play.started(l);
+			Play.until(l, () => hot.GetComponent<SpriteRenderer>().color == Color.red);
 			Play.set(l.controller, "hotMin", 1000f);
 			Play.set(l.controller, "hotMax", 1000f);
-			if (controller == "metControllerRP") ((metControllerRP)l.controller).sheepNum = -100;
-			Play.until(l, () => gameSettings.hotMeteor && Play.onScreen(hot));
-			float y = hot.transform.position.y;
-			Play.until(l, () => { bool recycled = hot.transform.position.y > y + 1f; y = hot.transform.position.y; return recycled; });
+			l.wait(0.6f);
+			Play.set(l.controller, "colorDone", true);
+			Vector3 last = hot.transform.position;
+			Play.until(l, () => {
+				Vector3 p = hot.transform.position;
+				bool recycled = System.Math.Abs(p.x - last.x) + System.Math.Abs(p.y - last.y) > 1f;
+				last = p;
+				return recycled;
+			});
 			l.frame();
 			Assert.Equal(Color.white, hot.GetComponent<SpriteRenderer>().color);
 			Assert.False(gameSettings.hotMeteor);
