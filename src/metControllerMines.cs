@@ -731,7 +731,7 @@ public class metControllerMines : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Fires when a meteor or missile reaches one of the catch colliders. Each arrival lowers
+	/// Fires when a meteor or missile reaches one of the catch colliders. Each meteor arrival lowers
 	/// scoreNum and counts toward EnergyGain.
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D col) {
@@ -742,7 +742,7 @@ public class metControllerMines : MonoBehaviour
 			level11Light.SetActive(false);
 		}
 
-		if (!gameEnded)
+		if (!gameEnded && !col.name.Contains("missile"))
 		{
         	scoreNum--;
 		}
@@ -767,7 +767,8 @@ public class metControllerMines : MonoBehaviour
 			}
 		}
 		
-		phaseCount = phaseCount+1;
+		if (!col.name.Contains("missile"))
+			phaseCount = phaseCount+1;
 		if (phaseCount>=EnergyGain)
 		{
 			phaseEnded = true;

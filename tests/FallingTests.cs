@@ -19,7 +19,7 @@ public class FallingTests {
 			GameObject low = fire(l, 200);
 			Play.until(l, () => !low.renderer.enabled);
 			Assert.Equal(new[] { high }, fxHelper.Instance.missileList.ToArray());
-			if (controller != "metControllerMines") Assert.Equal(before, Play.get<int>(l.controller, "scoreNum"));
+			Assert.Equal(before, Play.get<int>(l.controller, "scoreNum"));
 		}
 	}
 
