@@ -86,6 +86,24 @@ static class Play {
 		set(l.controller, "speedX", 0f);
 	}
 
+	/// <summary>A level4 round started in the given phase, with the falling stopped once a meteor of this kind shows.</summary>
+	public static Level inPhase(string controller, int phase, string prefix, out GameObject meteor) {
+		Level l = start(controller, "level4");
+		set(l.controller, "phase", phase);
+		l.press("checkHits");
+		meteor = visible(l, prefix);
+		freeze(l);
+		return l;
+	}
+
+	/// <summary>A tap, a double tap or a swipe across the object.</summary>
+	public static void hit(Level l, GameObject go, string how) {
+		Vector3 p = Level.screenOf(go);
+		if (how == "swipe") l.swipe(p.x + 100, p.y, p.x - 100, p.y);
+		else if (how == "double") l.doubleTap(p.x, p.y);
+		else l.tap(p.x, p.y);
+	}
+
 	public static bool said(string text) {
 		return log.Exists(line => line.Contains(text));
 	}

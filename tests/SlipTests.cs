@@ -43,16 +43,10 @@ public class SlipTests {
 
 	/// <summary>The hit that takes the count to zero wins: the level ends with success.</summary>
 	static void winsAtZero(string controller, int phase, string prefix, string hit, string effect = null) {
-		Level l = Play.start(controller, "level4");
-		Play.set(l.controller, "phase", phase);
-		l.press("checkHits");
-		GameObject m = Play.visible(l, prefix);
-		Play.freeze(l);
+		GameObject m;
+		Level l = Play.inPhase(controller, phase, prefix, out m);
 		Play.set(l.controller, "scoreNum", 1);
-		Vector3 p = Level.screenOf(m);
-		if (hit == "swipe") l.swipe(p.x + 100, p.y, p.x - 100, p.y);
-		else if (hit == "double") l.doubleTap(p.x, p.y);
-		else l.tap(p.x, p.y);
+		Play.hit(l, m, hit);
 		Assert.Equal(0, Play.get<int>(l.controller, "scoreNum"));
 		Assert.True(gameSettings.levelSuccess);
 		if (effect != null) Assert.NotNull(l.find(effect));

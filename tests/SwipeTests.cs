@@ -5,18 +5,11 @@ using Xunit;
 public class SwipeTests {
 	/// <summary>A second tap, double tap or swipe on a meteor already destroyed and hidden counts nothing.</summary>
 	static void hitsOnce(string controller, int phase, string prefix, string hit) {
-		Level l = Play.start(controller, "level4");
-		Play.set(l.controller, "phase", phase);
-		l.press("checkHits");
-		GameObject m = Play.visible(l, prefix);
-		Play.freeze(l);
+		GameObject m;
+		Level l = Play.inPhase(controller, phase, prefix, out m);
 		int before = Play.get<int>(l.controller, "scoreNum");
-		Vector3 p = Level.screenOf(m);
-		for (int i = 0; i < 2; i++) {
-			if (hit == "swipe") l.swipe(p.x + 100, p.y, p.x - 100, p.y);
-			else if (hit == "double") l.doubleTap(p.x, p.y);
-			else l.tap(p.x, p.y);
-		}
+		Play.hit(l, m, hit);
+		Play.hit(l, m, hit);
 		Assert.Equal(before - 1, Play.get<int>(l.controller, "scoreNum"));
 	}
 
