@@ -331,12 +331,6 @@ public class metControllerVeg : MonoBehaviour {
 				// The ground explosion is drawn at fixed world Y -6 under the impact point.
 				fxHelper.Instance.gExplosion(new Vector3(col.gameObject.transform.position.x,-6,0));
 				sheepHit = true;
-				if (Application.loadedLevelName == "level1") {
-				}
-				else if (Application.loadedLevelName == "level3") {
-				}
-				else if (Application.loadedLevelName == "level6") {
-				}
 			}
 		}
 		// Collider names with _0 to _4 map to meteors 1 to 5. The "_1" check must come after "_0",
