@@ -276,20 +276,20 @@ public class metController : MonoBehaviour {
 			// Speed multiplier. In normal rounds it grows as meteors remain fewer. Example: max
 			// 100, 40 left, ratio 0.2 gives 1 + 60/100*0.2 = 1.12. In challenge rounds it grows
 			// with the score instead.
-			float smootheRatio = 1f;
+			float speedScale = 1f;
 			if (scoreNum < 0)
 				scoreNum = 0;
 			
 			if (!gameSettings.challengeLevel) {
 				if (scoreNum < maxScoreNum)
-					smootheRatio = 1f+(float)(maxScoreNum-scoreNum)/(float)maxScoreNum*speedRatio;
+					speedScale = 1f+(float)(maxScoreNum-scoreNum)/(float)maxScoreNum*speedRatio;
 			}
 			else
-				smootheRatio = 1f+(float)scoreNum/(float)maxScoreNum*speedRatio;
+				speedScale = 1f+(float)scoreNum/(float)maxScoreNum*speedRatio;
 			
 			// Scaled to an 800 px tall reference so fall time does not depend on screen
 			// resolution.
-			float offset = speed*smootheRatio*Time.deltaTime*(Screen.height/800f);
+			float offset = speed*speedScale*Time.deltaTime*(Screen.height/800f);
 			
 			meteorMove1 += offset;
 			meteorMove2 += offset;
@@ -304,7 +304,7 @@ public class metController : MonoBehaviour {
 			screenPos5.y = Screen.height - meteorMove5;
 			
 			if (gameSettings.sideMove) {
-				float offsetx = speedX*smootheRatio*Time.deltaTime*(Screen.width/480f);
+				float offsetx = speedX*speedScale*Time.deltaTime*(Screen.width/480f);
 			
 				meteorMove1x += offsetx;
 				meteorMove2x += offsetx;

@@ -320,7 +320,7 @@ public class metControllerBoss : MonoBehaviour
 
             alienColor();
 
-            float speedCenter = 1;
+            float speedScale = 1;
 
             // Clamps the counter so the speed formula never sees a negative score.
             if(scoreNum < 0)
@@ -335,19 +335,19 @@ public class metControllerBoss : MonoBehaviour
                     quarterScore = maxScoreNum/2;
             
                 if(scoreNum < maxScoreNum)
-                    speedCenter = 1 + ((float)(maxScoreNum - scoreNum)/(float)maxScoreNum) * speedRatio;
+                    speedScale = 1 + ((float)(maxScoreNum - scoreNum)/(float)maxScoreNum) * speedRatio;
             }
             else
             {
                 // In challenge mode the counter counts up from 0 toward maxScoreNum 100, so speed
                 // rises with it. A score of 50 on insane (ratio 0.4) gives 1 + 0.5 * 0.4 = 1.2.
-                speedCenter = 1 + ((float)scoreNum/(float)maxScoreNum) * speedRatio;
+                speedScale = 1 + ((float)scoreNum/(float)maxScoreNum) * speedRatio;
             }
 
 
             // Speed is in pixels per second on an 800 px tall screen and scales with height. On a
             // 1600 px screen, speed 520 moves 1040 px per second.
-            float metSpeed = speed*speedCenter*Time.deltaTime * (Screen.height/800.0f);
+            float metSpeed = speed*speedScale*Time.deltaTime * (Screen.height/800.0f);
 
             meteorMove1 = meteorMove1 + metSpeed;
             meteorMove2 = meteorMove2 + metSpeed;
@@ -414,7 +414,7 @@ public class metControllerBoss : MonoBehaviour
                 {
                     // Horizontal speed is scaled to a 480 px wide screen. Larger moveX values
                     // shift meteors left, since x is Screen.width minus moveX.
-                    float metSpeedX = speedX*speedCenter*Time.deltaTime * (Screen.width/(480.0f));
+                    float metSpeedX = speedX*speedScale*Time.deltaTime * (Screen.width/(480.0f));
 
                     meteorMove1x = meteorMove1x + metSpeedX;
                     meteorMove2x = meteorMove2x + metSpeedX;

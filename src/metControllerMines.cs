@@ -510,12 +510,12 @@ public class metControllerMines : MonoBehaviour
 				
 				if (gameSettings.sideMove)
 				{
-					float speedX = this.speedX * ratio * Time.deltaTime * (Screen.width/480f);
-					meteorMove1x = meteorMove1x + speedX;
-					meteorMove2x = meteorMove2x + speedX; 
-					meteorMove3x = meteorMove3x + speedX; 
-					meteorMove4x = meteorMove4x + speedX; 
-					meteorMove5x = meteorMove5x + speedX;
+					float moveX = speedX * ratio * Time.deltaTime * (Screen.width/480f);
+					meteorMove1x = meteorMove1x + moveX;
+					meteorMove2x = meteorMove2x + moveX; 
+					meteorMove3x = meteorMove3x + moveX; 
+					meteorMove4x = meteorMove4x + moveX; 
+					meteorMove5x = meteorMove5x + moveX;
 					
 					screenPos1.x = Screen.width - meteorMove1x;
 					screenPos2.x = Screen.width - meteorMove2x;

@@ -397,22 +397,22 @@ public class metControllerRP : MonoBehaviour
 				// maxScoreNum 100, scoreNum 40, speedRatio 0.2 gives 1 + 0.6 * 0.2 = 1.12. In
 				// challenge mode it grows without limit: score 300 with max 100 gives 1 + 3 * 0.2
 				// = 1.6.
-				float speed2 = 1f;
+				float speedScale = 1f;
 
 				if (scoreNum < 0)
 					scoreNum = 0;
 
 				if (!gameSettings.challengeLevel) {
 					if (scoreNum < maxScoreNum) {
-						speed2 = 1f + (float)(maxScoreNum - scoreNum) / (float)maxScoreNum  * speedRatio;
+						speedScale = 1f + (float)(maxScoreNum - scoreNum) / (float)maxScoreNum  * speedRatio;
 					}
 				} else {
-					speed2 = 1f + (float)scoreNum / (float)maxScoreNum * speedRatio;
+					speedScale = 1f + (float)scoreNum / (float)maxScoreNum * speedRatio;
 				}
 
 				// Movement is scaled to an 800-pixel-tall screen, so objects take the same time to
 				// fall on any resolution.
-				float speedMove = speed * speed2 * Time.deltaTime * (Screen.height / 800f);
+				float speedMove = speed * speedScale * Time.deltaTime * (Screen.height / 800f);
 
 				if (!phaseEnded1) {
 					meteorMove1 += speedMove;
@@ -439,7 +439,7 @@ public class metControllerRP : MonoBehaviour
 				// With side movement the x offset grows every frame and is mirrored from the right
 				// edge, so the meteors drift to the left as they fall.
 				if (gameSettings.sideMove) {
-					float speedMoveX = speedX * speed2 * Time.deltaTime * (Screen.width / 480f);
+					float speedMoveX = speedX * speedScale * Time.deltaTime * (Screen.width / 480f);
 					meteorMove1x += speedMoveX;
 					meteorMove2x += speedMoveX;
 					meteorMove3x += speedMoveX;
@@ -505,20 +505,20 @@ public class metControllerRP : MonoBehaviour
 
 				checkBigHits ();
 
-				float speed2 = 1f;
+				float speedScale = 1f;
 
 				if (scoreNum < 0)
 					scoreNum = 0;
 			
 				if (!gameSettings.challengeLevel) {
 					if (scoreNum < maxScoreNum) {
-						speed2 = 1f + (float)(maxScoreNum - scoreNum) / (float)maxScoreNum  * speedRatio;
+						speedScale = 1f + (float)(maxScoreNum - scoreNum) / (float)maxScoreNum  * speedRatio;
 					} 
 				} else {
-					speed2 = 1f + (float)scoreNum / (float)maxScoreNum * speedRatio;
+					speedScale = 1f + (float)scoreNum / (float)maxScoreNum * speedRatio;
 				}
 
-				float speedMove = speed * speed2 * Time.deltaTime * (Screen.height / 800f);
+				float speedMove = speed * speedScale * Time.deltaTime * (Screen.height / 800f);
 
 				if (!phaseEnded1) {
 					meteorMoveBig1 += speedMove;
@@ -582,20 +582,20 @@ public class metControllerRP : MonoBehaviour
 
 				checkIcicleHits ();
 
-				float speed2 = 1f;
+				float speedScale = 1f;
 
 				if (scoreNum < 0)
 					scoreNum = 0;
 			
 				if (!gameSettings.challengeLevel) {
 					if (scoreNum < maxScoreNum) {
-						speed2 = 1f + (float)(maxScoreNum - scoreNum) / (float)maxScoreNum  * speedRatio;
+						speedScale = 1f + (float)(maxScoreNum - scoreNum) / (float)maxScoreNum  * speedRatio;
 					} 
 				} else {
-					speed2 = 1f + (float)scoreNum / (float)maxScoreNum * speedRatio;
+					speedScale = 1f + (float)scoreNum / (float)maxScoreNum * speedRatio;
 				}
 
-				float speedMove = speed * speed2 * Time.deltaTime * (Screen.height / 800f);
+				float speedMove = speed * speedScale * Time.deltaTime * (Screen.height / 800f);
 
 				if (!phaseEnded1) {
 					meteorMoveIcicle1 += speedMove;

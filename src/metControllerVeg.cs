@@ -213,22 +213,22 @@ public class metControllerVeg : MonoBehaviour {
 			}
 			// Speed multiplier grows linearly. With normal ratio 0.2, max 200 and score 50, it is
 			// 1 + 150/200*0.2 = 1.15.
-			float speedMultY = 1;
+			float speedScale = 1;
 			if (scoreNum < 0) {
 				scoreNum = 0;
 			}
 			if (!gameSettings.challengeLevel) {
 				if (scoreNum < maxScoreNum) {
-					speedMultY = 1 + (float)(maxScoreNum - scoreNum) / (float)maxScoreNum * speedRatio;
+					speedScale = 1 + (float)(maxScoreNum - scoreNum) / (float)maxScoreNum * speedRatio;
 				}
 			}
 			else {
-				speedMultY = 1 + (float)scoreNum / (float)maxScoreNum * speedRatio;
+				speedScale = 1 + (float)scoreNum / (float)maxScoreNum * speedRatio;
 			}
 			
 			// Speed is given for an 800 px tall screen and scaled, so fall time is the same on any
 			// resolution.
-			float move = speed * speedMultY * Time.deltaTime * (Screen.height / 800.0f);
+			float move = speed * speedScale * Time.deltaTime * (Screen.height / 800.0f);
 			meteorMove1 += move;
 			meteorMove2 += move;
 			meteorMove3 += move;
@@ -240,7 +240,7 @@ public class metControllerVeg : MonoBehaviour {
 			screenPos4.y = Screen.height - meteorMove4;
 			screenPos5.y = Screen.height - meteorMove5;
 			if (gameSettings.sideMove) {
-				float moveX = speedX * speedMultY * Time.deltaTime * (Screen.width / 480.0f);
+				float moveX = speedX * speedScale * Time.deltaTime * (Screen.width / 480.0f);
 				meteorMove1x += moveX;
 				meteorMove2x += moveX;
 				meteorMove3x += moveX;

@@ -251,31 +251,31 @@ public class radialmetController : MonoBehaviour
           gameSettings.hotMeteor = false;
         }
       }
-      float speedOffset = 1.0f;
+      float speedScale = 1.0f;
       if (scoreNum < 0){
         scoreNum = 0;
       }
       if (!gameSettings.challengeLevel){
         if (scoreNum < maxScoreNum){
           // In normal levels the meteors speed up as the count falls toward zero. For example,
-          // with maxScoreNum 100, scoreNum 40 and speedRatio 0.2, the offset is 1 + 60/100*0.2 =
-          // 1.12. On easy, speedRatio is 0, so the offset stays at 1.
-          speedOffset = 1.0f + (float)(maxScoreNum-scoreNum)/(float)maxScoreNum*speedRatio;
+          // with maxScoreNum 100, scoreNum 40 and speedRatio 0.2, the scale is 1 + 60/100*0.2 =
+          // 1.12. On easy, speedRatio is 0, so the scale stays at 1.
+          speedScale = 1.0f + (float)(maxScoreNum-scoreNum)/(float)maxScoreNum*speedRatio;
         }
       }else {
         // In challenge mode the count rises with each hit, so speed grows with it. For example,
         // level5 with maxScoreNum 10, scoreNum 5 and speedRatio 0.4 gives 1.2. Past maxScoreNum
-        // the offset keeps growing without bound.
-        speedOffset = 1.0f + (float)scoreNum/(float)maxScoreNum*speedRatio;
+        // the scale keeps growing without bound.
+        speedScale = 1.0f + (float)scoreNum/(float)maxScoreNum*speedRatio;
       }
       if (scoreNum <= 0 && !gameSettings.challengeLevel){
         scoreNum = 0;
         gameSettings.levelSuccess = true;
       }
       // Meteor speed scales with screen height, relative to an 800-pixel-tall screen, so crossing
-      // time is the same on any device. For example, at speed 220, speedOffset 1.1 and
+      // time is the same on any device. For example, at speed 220, speedScale 1.1 and
       // Screen.height 1600, a meteor moves 484 pixels per second.
-      float moveOffset = speed * speedOffset * Time.deltaTime * ((float)Screen.height/800);
+      float moveOffset = speed * speedScale * Time.deltaTime * ((float)Screen.height/800);
       meteorMove2 += moveOffset;
       meteorMove3 += moveOffset;
       meteorMove4 += moveOffset;
@@ -286,7 +286,7 @@ public class radialmetController : MonoBehaviour
       
       // Horizontal movement is scaled against a 480-pixel-wide screen, the same way vertical
       // movement uses 800.
-      float moveOffsetX = speedX * speedOffset * Time.deltaTime * ((float)Screen.width/480);
+      float moveOffsetX = speedX * speedScale * Time.deltaTime * ((float)Screen.width/480);
       meteorMove1x += moveOffsetX;
       meteorMove2x += moveOffsetX;
       meteorMove4x += moveOffsetX;

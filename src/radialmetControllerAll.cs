@@ -328,7 +328,7 @@ public class radialmetControllerAll : MonoBehaviour {
 			}
 			
 			// Speed factor for this frame. It stays 1 when no faster rule applies.
-			float meteoriteDiff = 1f;
+			float speedScale = 1f;
 			
 			if(scoreNum < 0)
 			{
@@ -340,28 +340,28 @@ public class radialmetControllerAll : MonoBehaviour {
 			if(!gameSettings.challengeLevel)
 			{
 				if(scoreNum < maxScoreNum)
-						meteoriteDiff = 1f + ((float)(maxScoreNum - scoreNum) / (float)maxScoreNum) * speedRatio;
+						speedScale = 1f + ((float)(maxScoreNum - scoreNum) / (float)maxScoreNum) * speedRatio;
 			}
 			else
 			{
 				// In challenge levels meteors speed up as the score rises toward 100. Example:
 				// scoreNum 50, speedRatio 0.4 gives 1 + 0.5*0.4 = 1.2.
-				meteoriteDiff = 1f + ((float)scoreNum / (float)maxScoreNum) * speedRatio;
+				speedScale = 1f + ((float)scoreNum / (float)maxScoreNum) * speedRatio;
 			}
 
 			
 				// Vertical pixel step, scaled so the speed is tuned for an 800 px tall screen.
 				// Example: speed 180, factor 1, 800 px screen gives 180 px per second.
-				float temp = (speed * meteoriteDiff) * Time.deltaTime * ((float)Screen.height / 800f);
+				float move = (speed * speedScale) * Time.deltaTime * ((float)Screen.height / 800f);
 
 				// Meteors 1 and 5 keep y at half the screen height, so they only travel sideways
 				// and get no vertical step.
-				meteorMove2 += temp;
-				meteorMove3 += temp;
-				meteorMove4 += temp;
-				meteorMove6 += temp;
-				meteorMove7 += temp;
-				meteorMove8 += temp;
+				meteorMove2 += move;
+				meteorMove3 += move;
+				meteorMove4 += move;
+				meteorMove6 += move;
+				meteorMove7 += move;
+				meteorMove8 += move;
 
 				// Meteors 2 to 4 fall from the top edge. Meteors 6 to 8 rise from the bottom edge.
 				screenPos2.y = Screen.height - meteorMove2;
@@ -373,17 +373,17 @@ public class radialmetControllerAll : MonoBehaviour {
 				screenPos8.y = (meteorMove8);
 			
 				// Horizontal pixel step, scaled in the same way but for a 480 px wide screen.
-				float neo = (speedX * meteoriteDiff) * Time.deltaTime * ((float)Screen.width / 480f);
+				float moveX = (speedX * speedScale) * Time.deltaTime * ((float)Screen.width / 480f);
 			
 				// Meteors 3 and 7 keep x at half the screen width, so they only travel vertically
 				// and get no horizontal step.
-				meteorMove1x += neo;
-				meteorMove2x += neo;
-				meteorMove4x += neo;
+				meteorMove1x += moveX;
+				meteorMove2x += moveX;
+				meteorMove4x += moveX;
 			
-				meteorMove5x += neo;
-				meteorMove6x += neo;
-				meteorMove8x += neo;
+				meteorMove5x += moveX;
+				meteorMove6x += moveX;
+				meteorMove8x += moveX;
 			
 				// Meteors 1, 2 and 8 go left to right. Meteors 4, 5 and 6 go right to left.
 				screenPos1.x = meteorMove1x;

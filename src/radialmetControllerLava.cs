@@ -339,16 +339,16 @@ public class radialmetControllerLava : MonoBehaviour {
 				// The speed multiplier grows as the player progresses. In normal mode with max
 				// 100, score 40 and ratio 0.2, it is 1 + 0.6*0.2 = 1.12. In challenge mode, score
 				// 25 of 50 gives 1 + 0.5*0.2 = 1.1.
-				float zByWidth = 1;
+				float speedScale = 1;
 				if (scoreNum < 0) {
 					scoreNum = 0;
 				}
 				if (!gameSettings.challengeLevel) {
 					if (scoreNum < maxScoreNum) {
-						zByWidth = 1.0f + (((float)maxScoreNum-(float)scoreNum)/(float)maxScoreNum)*speedRatio;
+						speedScale = 1.0f + (((float)maxScoreNum-(float)scoreNum)/(float)maxScoreNum)*speedRatio;
 					}
 				} else {
-					zByWidth = 1.0f + (((float)scoreNum)/(float)maxScoreNum)*speedRatio;
+					speedScale = 1.0f + (((float)scoreNum)/(float)maxScoreNum)*speedRatio;
 				}
 
 				// This is checked every frame until endGame sets gameEnded.
@@ -359,10 +359,10 @@ public class radialmetControllerLava : MonoBehaviour {
 				}
 				// The speed is scaled to the screen size, using an 800 px reference height and a
 				// 480 px reference width, so the crossing time stays the same on any resolution.
-				float speedByWidth = (speed*zByWidth)*Time.deltaTime*(Screen.height/800f);
-				meteorMove2 += speedByWidth;
-				meteorMove3 += speedByWidth;
-				meteorMove4 += speedByWidth;
+				float move = (speed*speedScale)*Time.deltaTime*(Screen.height/800f);
+				meteorMove2 += move;
+				meteorMove3 += move;
+				meteorMove4 += move;
 				
 				// Meteors 2 to 4 fall from the top. Meteors 4 and 5 move right to left, mirrored
 				// from the width. Meteor 3 never moves in x.
@@ -370,11 +370,11 @@ public class radialmetControllerLava : MonoBehaviour {
 				screenPos3.y = Screen.height - meteorMove3;
 				screenPos4.y = Screen.height - meteorMove4;
 				
-				float speedXByWidth = (speedX*zByWidth)*Time.deltaTime*(Screen.width/480f);
-				meteorMove1x += speedXByWidth;
-				meteorMove2x += speedXByWidth;
-				meteorMove4x += speedXByWidth;
-				meteorMove5x += speedXByWidth;
+				float moveX = (speedX*speedScale)*Time.deltaTime*(Screen.width/480f);
+				meteorMove1x += moveX;
+				meteorMove2x += moveX;
+				meteorMove4x += moveX;
+				meteorMove5x += moveX;
 				
 				screenPos1.x = meteorMove1x;
 				screenPos2.x = meteorMove2x;
