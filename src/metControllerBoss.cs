@@ -180,11 +180,11 @@ public class metControllerBoss : MonoBehaviour
 
         // The five meteors start one above another, 0.2 screen heights apart. On a 1920 px screen
         // the offsets run -384 to -1920, so in phase 1 all of them begin above the top edge.
-        meteorOffset1 = -0.2f * Screen.height;
-        meteorOffset2 = -0.4f * Screen.height;
-        meteorOffset3 = -0.6f * Screen.height;
-        meteorOffset4 = -0.8f * Screen.height;
-        meteorOffset5 = -1.0f * Screen.height;
+        meteorOffset1 = -heightOffset * Screen.height;
+        meteorOffset2 = -2 * heightOffset * Screen.height;
+        meteorOffset3 = -3 * heightOffset * Screen.height;
+        meteorOffset4 = -4 * heightOffset * Screen.height;
+        meteorOffset5 = -5 * heightOffset * Screen.height;
 
         meteorMove1 = meteorOffset1;
         meteorMove2 = meteorOffset2;
@@ -199,7 +199,7 @@ public class metControllerBoss : MonoBehaviour
         screenRight = screenLeft + screenWidth;
 
         if(gameSettings.sideMove)
-            globalXOffset = screenWidth / (float)6.5;
+            globalXOffset = screenWidth / 6.5f;
 
 
 
@@ -280,7 +280,7 @@ public class metControllerBoss : MonoBehaviour
         else if(gameSettings.difficultyLevel == "normal")
         {
             speed = 520;
-            speedRatio = heightOffset;
+            speedRatio = 0.2f;
 
         }
         else if(gameSettings.difficultyLevel == "insane")

@@ -291,7 +291,7 @@ public class metControllerMines : MonoBehaviour
 		else if(gameSettings.difficultyLevel=="normal")
 		{
 			speed = 520f;
-			speedRatio = heightOffset;
+			speedRatio = 0.2f;
 			speedUp = 450f;
 		}
 		else if(gameSettings.difficultyLevel=="insane")

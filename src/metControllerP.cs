@@ -181,20 +181,20 @@ public class metControllerP : MonoBehaviour
 		// Offsets are negative, so every meteor starts above the top edge. Screen y =
 		// Screen.height - move, so the first meteor starts 0.2 heights above the top and the fifth
 		// a full height above it.
-		meteorOffset1 	= (Screen.height*0.2f)*-1.0f;
-		meteorOffset2 	= (Screen.height*0.4f)*-1.0f;
-		meteorOffset3 	= (Screen.height*0.6f)*-1.0f;
-		meteorOffset4 	= (Screen.height*0.8f)*-1.0f;
-		meteorOffset5 	= (Screen.height*1.0f)*-1.0f;
+		meteorOffset1 	= (Screen.height*heightOffset)*-1.0f;
+		meteorOffset2 	= (Screen.height*(heightOffset*2.0f))*-1.0f;
+		meteorOffset3 	= (Screen.height*(heightOffset*3.0f))*-1.0f;
+		meteorOffset4 	= (Screen.height*(heightOffset*4.0f))*-1.0f;
+		meteorOffset5 	= (Screen.height*(heightOffset*5.0f))*-1.0f;
 		
-		meteorOffsetBig1 	= (Screen.height*0.3f)*-1.0f;
-		meteorOffsetBig2 	= (Screen.height*0.6f)*-1.0f;
+		meteorOffsetBig1 	= (Screen.height*bigHeightOffset)*-1.0f;
+		meteorOffsetBig2 	= (Screen.height*(bigHeightOffset*2.0f))*-1.0f;
 		meteorOffsetBig3 	= (Screen.height*(bigHeightOffset*3.0f))*-1.0f;
 		
-		meteorOffsetIcicle1 	= (Screen.height*0.3f)*-1.0f;
-		meteorOffsetIcicle2 	= (Screen.height*0.6f)*-1.0f;
+		meteorOffsetIcicle1 	= (Screen.height*icicleHeightOffset)*-1.0f;
+		meteorOffsetIcicle2 	= (Screen.height*(icicleHeightOffset*2.0f))*-1.0f;
 		meteorOffsetIcicle3 	= (Screen.height*(icicleHeightOffset*3.0f))*-1.0f;
-		meteorOffsetIcicle4 	= (Screen.height*1.2f)*-1.0f;
+		meteorOffsetIcicle4 	= (Screen.height*(icicleHeightOffset*4.0f))*-1.0f;
 		
 		meteorMove1 	= meteorOffset1;
 		meteorMove2 	= meteorOffset2;

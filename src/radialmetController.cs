@@ -771,21 +771,21 @@ public class radialmetController : MonoBehaviour
 	    // This value is not used. Each branch draws its own.
 	    int rnd = genRnd();
 	    if (metNum == 1){
-	      metMoveX = -(genRnd() * 0.1f) * Screen.width;
+	      metMoveX = -(genRnd() * widthOffset) * Screen.width;
 	      metMove = 0f;
 	    }else if (metNum == 2){
 	      int genNum = genRnd();
-	      metMoveX = -(genNum * 0.1f) * Screen.width;
-	      metMove = -(genNum * 0.1f) * Screen.height;
+	      metMoveX = -(genNum * widthOffset) * Screen.width;
+	      metMove = -(genNum * heightOffset) * Screen.height;
 	    }else if (metNum == 3){
 	      metMoveX = 0f;
-	      metMove = -(genRnd() * 0.1f) * Screen.height;
+	      metMove = -(genRnd() * heightOffset) * Screen.height;
 	    }else if (metNum == 4){
 	      int genNum = genRnd();
-	      metMoveX = -(genNum * 0.1f) * Screen.width;
-	      metMove = -(genNum * 0.1f) * Screen.height;
+	      metMoveX = -(genNum * widthOffset) * Screen.width;
+	      metMove = -(genNum * heightOffset) * Screen.height;
 	    }else if (metNum == 5){
-	      metMoveX = -(genRnd() * 0.1f) * Screen.width;
+	      metMoveX = -(genRnd() * widthOffset) * Screen.width;
 	      metMove = 0f;
 	    }
 	    lastMeteor = metNum;

@@ -1211,57 +1211,57 @@ public class radialmetControllerAll : MonoBehaviour {
 			{				
 				int result = genRnd ();
 				
-				metMoveX = -(result * 0.1f) * Screen.width;
+				metMoveX = -(result * widthOffset) * Screen.width;
 				metMove = 0;
 			}
 			else if(metNum == 2)
 			{
 				int result = genRnd ();
 				
-				metMoveX = -(result * 0.1f) * Screen.width;
-				metMove = -(result * 0.1f) * Screen.height;
+				metMoveX = -(result * widthOffset) * Screen.width;
+				metMove = -(result * heightOffset) * Screen.height;
 			}
 			else if(metNum == 3)
 			{
 				int result = genRnd ();
 				
 				metMoveX = 0;
-				metMove = -(result * 0.1f) * Screen.height;
+				metMove = -(result * heightOffset) * Screen.height;
 			}
 			else if(metNum == 4)
 			{
 				int result = genRnd ();
 				
-				metMoveX = -(result * 0.1f) * Screen.width;
-				metMove = -(result * 0.1f) * Screen.height;
+				metMoveX = -(result * widthOffset) * Screen.width;
+				metMove = -(result * heightOffset) * Screen.height;
 			}
 			else if(metNum == 5)
 			{
 				int result = genRnd ();
 				
-				metMoveX = -(result * 0.1f) * Screen.width;
+				metMoveX = -(result * widthOffset) * Screen.width;
 				metMove = 0;
 			}
 			else if(metNum == 6)
 			{
 				int result = genRnd ();
 				
-				metMoveX = -(result * 0.1f) * Screen.width;
-				metMove = -(result * 0.1f) * Screen.height;
+				metMoveX = -(result * widthOffset) * Screen.width;
+				metMove = -(result * heightOffset) * Screen.height;
 			}
 			else if(metNum == 7)
 			{
 				int result = genRnd ();
 				
 				metMoveX = 0;
-				metMove = -(result * 0.1f) * Screen.height;
+				metMove = -(result * heightOffset) * Screen.height;
 			}
 			else if(metNum == 8)
 			{
 				int result = genRnd ();
 				
-				metMoveX = -(result * 0.1f) * Screen.width;
-				metMove = -(result * 0.1f) * Screen.height;
+				metMoveX = -(result * widthOffset) * Screen.width;
+				metMove = -(result * heightOffset) * Screen.height;
 			}
 			
 			

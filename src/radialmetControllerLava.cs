@@ -995,7 +995,7 @@ public class radialmetControllerLava : MonoBehaviour {
 				if (phaseEnded) {
 					phaseEnded1 = true;
 				}
-				metMoveX = -(genRnd() * 0.1f) * Screen.width;
+				metMoveX = -(genRnd() * widthOffset) * Screen.width;
 				metMove = 0;
 			} else if (metNum == 2) {
 				if (phaseEnded) {
@@ -1004,26 +1004,26 @@ public class radialmetControllerLava : MonoBehaviour {
 				// Meteors 2 and 4 share one random value for both axes, so they re-enter along a
 				// diagonal offset. For example, 3 gives 30% of the width and 30% of the height.
 				int yRnd = genRnd();
-				metMoveX = -(yRnd * 0.1f) * Screen.width;
-				metMove = -(yRnd * 0.1f) * Screen.height;
+				metMoveX = -(yRnd * widthOffset) * Screen.width;
+				metMove = -(yRnd * heightOffset) * Screen.height;
 			} else if (metNum == 3) {
 				if (phaseEnded) {
 					phaseEnded3 = true;
 				}
 				metMoveX = 0;
-				metMove = -(genRnd() * 0.1f) * Screen.height;
+				metMove = -(genRnd() * heightOffset) * Screen.height;
 			} else if (metNum == 4) {
 				if (phaseEnded) {
 					phaseEnded4 = true;
 				}
 				int xRnd = genRnd();
-				metMoveX = -(xRnd * 0.1f) * Screen.width;
-				metMove = -(xRnd * 0.1f) * Screen.height;
+				metMoveX = -(xRnd * widthOffset) * Screen.width;
+				metMove = -(xRnd * heightOffset) * Screen.height;
 			} else if (metNum == 5) {
 				if (phaseEnded) {
 					phaseEnded5 = true;
 				}
-				metMoveX = -(genRnd() * 0.1f) * Screen.width;
+				metMoveX = -(genRnd() * widthOffset) * Screen.width;
 				metMove = 0;
 			}
 			lastMeteor = metNum;
