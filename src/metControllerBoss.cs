@@ -328,12 +328,6 @@ public class metControllerBoss : MonoBehaviour
 
             if(!gameSettings.challengeLevel)
             {
-                int quarterScore = 100;
-                if(scoreNum > maxScoreNum/2)
-                    quarterScore = maxScoreNum;
-                else
-                    quarterScore = maxScoreNum/2;
-            
                 if(scoreNum < maxScoreNum)
                     speedScale = 1 + ((float)(maxScoreNum - scoreNum)/(float)maxScoreNum) * speedRatio;
             }

@@ -1051,7 +1051,6 @@ public class metControllerP : MonoBehaviour
 	/// </summary>
 	void checkBigHits()
 	{
-		bool missHit = false;
 		if(!gameEnded)
 		{
 			if(Input.touchCount == 1)

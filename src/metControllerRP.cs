@@ -934,7 +934,6 @@ public class metControllerRP : MonoBehaviour
 	/// touch is counted once.
 	/// </summary>
 	void checkBigHits() {
-		bool hitButNotBird = false;
 		if (!gameEnded) {
 			if (Input.touchCount == 1) {
 				if (touchRelease) {

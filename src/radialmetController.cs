@@ -689,10 +689,6 @@ public class radialmetController : MonoBehaviour
     if (gameSettings.sound == 1){
       levelUp.Play();
     }
-    bool doBeam = false;
-    if (!beamDone.Contains(spaceNum)){
-      doBeam = true;
-    }
     if (spaceNum == 1){
       pink1.color = Color.red;
       pinkB1.color = Color.red;
@@ -768,8 +764,6 @@ public class radialmetController : MonoBehaviour
   /// </summary>
   private void meteorDestroy(ref Vector3 screenPos, ref float metMove, int metNum,ref float metMoveX){
     if (!gameEnded){
-	    // This value is not used. Each branch draws its own.
-	    int rnd = genRnd();
 	    if (metNum == 1){
 	      metMoveX = -(genRnd() * widthOffset) * Screen.width;
 	      metMove = 0f;

@@ -990,7 +990,6 @@ public class radialmetControllerLava : MonoBehaviour {
 	/// </summary>
 	void meteorDestroy(ref Vector3 screenPos, ref float metMove, int metNum, ref float metMoveX) {
 		if (!gameEnded) {
-			int newRnd = genRnd();
 			if (metNum == 1) {
 				if (phaseEnded) {
 					phaseEnded1 = true;
