@@ -267,11 +267,11 @@ void Start () {
     if (Application.loadedLevelName == "level1" || Application.loadedLevelName == "level6")
     {
         Transform[] sheepChildren = sheepObject.transform.GetComponentsInChildren<Transform>();
-        foreach (Transform closet in sheepChildren)
+        foreach (Transform child in sheepChildren)
         {   
-            if ((closet.gameObject.name).Contains("sheep"))
+            if ((child.gameObject.name).Contains("sheep"))
             {
-                sheep.Add(closet.gameObject);
+                sheep.Add(child.gameObject);
             }
         }
     }

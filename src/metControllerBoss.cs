@@ -230,9 +230,9 @@ public class metControllerBoss : MonoBehaviour
         // their name.
         if(Application.loadedLevelName == "level1" || Application.loadedLevelName == "level6")
         {
-            Transform[] go = sheepObject.transform.GetComponentsInChildren<Transform>(); // Retrieve all sheep objects in level
+            Transform[] allChildren = sheepObject.transform.GetComponentsInChildren<Transform>(); // Retrieve all sheep objects in level
 
-            foreach(Transform t in go)
+            foreach(Transform t in allChildren)
             {
                 if(t.gameObject.name.Contains("sheep"))
                     sheep.Add(t.gameObject);
@@ -810,16 +810,16 @@ public class metControllerBoss : MonoBehaviour
     {
         if(fxHelper.Instance.missileList.Count > 0)
         {
-            foreach(GameObject oM in fxHelper.Instance.missileList)
+            foreach(GameObject missile in fxHelper.Instance.missileList)
             {
-                if(oM != null)
+                if(missile != null)
                 {
                     missileMove = missileSpeed*Time.deltaTime;
-                    Vector3 tempScreen = Camera.main.WorldToScreenPoint(oM.transform.position);
+                    Vector3 tempScreen = Camera.main.WorldToScreenPoint(missile.transform.position);
                     screenPosMissile = tempScreen;
                     screenPosMissile.y = tempScreen.y - missileMove;
 
-                    oM.transform.position = Camera.main.ScreenToWorldPoint(screenPosMissile);
+                    missile.transform.position = Camera.main.ScreenToWorldPoint(screenPosMissile);
                 }
             }
         }

@@ -1002,9 +1002,9 @@ public class radialmetControllerLava : MonoBehaviour {
 				}
 				// Meteors 2 and 4 share one random value for both axes, so they re-enter along a
 				// diagonal offset. For example, 3 gives 30% of the width and 30% of the height.
-				int yRnd = genRnd();
-				metMoveX = -(yRnd * widthOffset) * Screen.width;
-				metMove = -(yRnd * heightOffset) * Screen.height;
+				int genNum = genRnd();
+				metMoveX = -(genNum * widthOffset) * Screen.width;
+				metMove = -(genNum * heightOffset) * Screen.height;
 			} else if (metNum == 3) {
 				if (phaseEnded) {
 					phaseEnded3 = true;
@@ -1015,9 +1015,9 @@ public class radialmetControllerLava : MonoBehaviour {
 				if (phaseEnded) {
 					phaseEnded4 = true;
 				}
-				int xRnd = genRnd();
-				metMoveX = -(xRnd * widthOffset) * Screen.width;
-				metMove = -(xRnd * heightOffset) * Screen.height;
+				int genNum = genRnd();
+				metMoveX = -(genNum * widthOffset) * Screen.width;
+				metMove = -(genNum * heightOffset) * Screen.height;
 			} else if (metNum == 5) {
 				if (phaseEnded) {
 					phaseEnded5 = true;

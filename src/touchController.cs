@@ -278,13 +278,13 @@ public class touchController : MonoBehaviour {
 	/// loads.
 	/// </summary>
 	void loadMenu() {
-		GameObject gameObject = GameObject.Find("MmediaAdAgent");
-		if (gameObject) {
-			DestroyImmediate(gameObject);
+		GameObject adAgent = GameObject.Find("MmediaAdAgent");
+		if (adAgent) {
+			DestroyImmediate(adAgent);
 		}
-		GameObject gameObject2 = GameObject.Find("MmediaAdListener");
-		if (gameObject2) {
-			DestroyImmediate(gameObject2);
+		GameObject adListener = GameObject.Find("MmediaAdListener");
+		if (adListener) {
+			DestroyImmediate(adListener);
 		}
 		gameSettings.endLevel = false;
 		gameSettings.levelSuccess = false;
@@ -661,58 +661,58 @@ public class touchController : MonoBehaviour {
 
 	void OnLoggedIn()
 	{
-		string temp = string.Empty;
+		string linkName = string.Empty;
 		// Scene indices are one above level numbers, so scene 2 posts level1Name and scene 15
 		// posts level14Name. Any other index leaves the link name empty.
 		switch (Application.loadedLevel) {
 			case 2:
-			temp = "'"+gameSettings.level1Name+"'";
+			linkName = "'"+gameSettings.level1Name+"'";
 			break;
 			case 3:
-			temp = "'"+gameSettings.level2Name+"'";
+			linkName = "'"+gameSettings.level2Name+"'";
 			break;
 			case 4:
-			temp = "'"+gameSettings.level3Name+"'";
+			linkName = "'"+gameSettings.level3Name+"'";
 			break;
 			case 5:
-			temp = "'"+gameSettings.level4Name+"'";
+			linkName = "'"+gameSettings.level4Name+"'";
 			break;
 			case 6:
-			temp = "'"+gameSettings.level5Name+"'";
+			linkName = "'"+gameSettings.level5Name+"'";
 			break;
 			case 7:
-			temp = "'"+gameSettings.level6Name+"'";
+			linkName = "'"+gameSettings.level6Name+"'";
 			break;
 			case 8:
-			temp = "'"+gameSettings.level7Name+"'";
+			linkName = "'"+gameSettings.level7Name+"'";
 			break;
 			case 9:
-			temp = "'"+gameSettings.level8Name+"'";
+			linkName = "'"+gameSettings.level8Name+"'";
 			break;
 			case 10:
-			temp = "'"+gameSettings.level9Name+"'";
+			linkName = "'"+gameSettings.level9Name+"'";
 			break;
 			case 11:
-			temp = "'"+gameSettings.level10Name+"'";
+			linkName = "'"+gameSettings.level10Name+"'";
 			break;
 			case 12:
-			temp = "'"+gameSettings.level11Name+"'";
+			linkName = "'"+gameSettings.level11Name+"'";
 			break;
 			case 13:
-			temp = "'"+gameSettings.level12Name+"'";
+			linkName = "'"+gameSettings.level12Name+"'";
 			break;
 			case 14:
-			temp = "'"+gameSettings.level13Name+"'";
+			linkName = "'"+gameSettings.level13Name+"'";
 			break;
 			case 15:
-			temp = "'"+gameSettings.level14Name+"'";
+			linkName = "'"+gameSettings.level14Name+"'";
 			break;						
 		}
 
 		FB.Feed(
 			"", // to
 			"http://www.studio.example/download_smash.html", // link
-			temp, // link name
+			linkName, // link name
 			"Beat This!", // caption
 			"I Scored "+gameSettings.levelScore.ToString()+" - difficulty '"+gameSettings.difficultyLevel+"'", // description
 			"http://www.studio.example/smashforce-logoSmall.png", // picture
