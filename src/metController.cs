@@ -179,7 +179,7 @@ public class metController : MonoBehaviour {
 		
 		if (Application.loadedLevelName == "level13") {
 			gameSettings.sideMove = true;
-			crossPosition = (Vector2)crossHair.transform.position;
+			crossPosition = crossHair.transform.position;
 			pink1 = pinkLight1.GetComponent<SpriteRenderer>();
 			tempCollider = alienCraft.GetComponent<BoxCollider2D>();
 		}
@@ -282,10 +282,10 @@ public class metController : MonoBehaviour {
 			
 			if (!gameSettings.challengeLevel) {
 				if (scoreNum < maxScoreNum)
-					speedScale = 1f+(float)(maxScoreNum-scoreNum)/(float)maxScoreNum*speedRatio;
+					speedScale = 1f+(float)(maxScoreNum-scoreNum)/maxScoreNum*speedRatio;
 			}
 			else
-				speedScale = 1f+(float)scoreNum/(float)maxScoreNum*speedRatio;
+				speedScale = 1f+(float)scoreNum/maxScoreNum*speedRatio;
 			
 			// Scaled to an 800 px tall reference so fall time does not depend on screen
 			// resolution.
@@ -459,7 +459,7 @@ public class metController : MonoBehaviour {
 				}
 				
 				if (!crossDone) {
-					crossHair.transform.position = (Vector3)crossPosition;
+					crossHair.transform.position = crossPosition;
 					crossDone = true;
 					tempCollider.enabled = true;
 				} 
@@ -626,7 +626,7 @@ public class metController : MonoBehaviour {
 		if (!gameEnded) {
 			if (Input.touchCount == 1) {
 				if (touchRelease) {
-			    	Vector3 wp = Camera.main.ScreenToWorldPoint((Vector3)(Input.GetTouch(0).position));
+			    	Vector3 wp = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
 					Vector2 touchPos = new Vector2(wp.x, wp.y);
 					// Layer mask 1 means only colliders on the Default layer are hit.
 					Collider2D col = Physics2D.OverlapPoint(touchPos, 1);
@@ -679,7 +679,7 @@ public class metController : MonoBehaviour {
 						if (col.gameObject.name == "crosshair") {
 							
 							fxHelper.Instance.explosion(wp);
-							crossHair.transform.position = (Vector3)crossPosition;
+							crossHair.transform.position = crossPosition;
 							levelUpSound.Play();
 							if (scoreNum == 6)
 								fxHelper.Instance.fireDamage(0);

@@ -349,7 +349,7 @@ void Update()
                 // Speed rises linearly as meteors are cleared, up to 1 + speedRatio. Example: max
                 // 100, 50 remaining, ratio 0.2 gives 1.1. On easy the ratio is 0, so speed never
                 // rises.
-                speedSc = 1f + ((float)(maxScoreNum - scoreNum) / (float)maxScoreNum) * speedRatio;
+                speedSc = 1f + ((float)(maxScoreNum - scoreNum) / maxScoreNum) * speedRatio;
             }
 
             // Scaled by Screen.height/800 so the fall takes the same time on any resolution. speed
@@ -419,7 +419,7 @@ void Update()
             }
             if (scoreNum < maxScoreNum)
             {
-                speedSc = 1f + ((float)(maxScoreNum - scoreNum) / (float)maxScoreNum) * speedRatio;
+                speedSc = 1f + ((float)(maxScoreNum - scoreNum) / maxScoreNum) * speedRatio;
             }
 
             float metMove = speed * speedSc * Time.deltaTime * (Screen.height / 800f);
@@ -457,7 +457,7 @@ void Update()
             }
             if (scoreNum < maxScoreNum)
             {
-                speedSc = 1f + ((float)(maxScoreNum - scoreNum) / (float)maxScoreNum) * speedRatio;
+                speedSc = 1f + ((float)(maxScoreNum - scoreNum) / maxScoreNum) * speedRatio;
             }
 
             float metMove = speed * speedSc * Time.deltaTime * (Screen.height / 800f);

@@ -329,13 +329,13 @@ public class metControllerBoss : MonoBehaviour
             if(!gameSettings.challengeLevel)
             {
                 if(scoreNum < maxScoreNum)
-                    speedScale = 1 + ((float)(maxScoreNum - scoreNum)/(float)maxScoreNum) * speedRatio;
+                    speedScale = 1 + ((float)(maxScoreNum - scoreNum)/maxScoreNum) * speedRatio;
             }
             else
             {
                 // In challenge mode the counter counts up from 0 toward maxScoreNum 100, so speed
                 // rises with it. A score of 50 on insane (ratio 0.4) gives 1 + 0.5 * 0.4 = 1.2.
-                speedScale = 1 + ((float)scoreNum/(float)maxScoreNum) * speedRatio;
+                speedScale = 1 + ((float)scoreNum/maxScoreNum) * speedRatio;
             }
 
 

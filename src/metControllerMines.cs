@@ -376,7 +376,7 @@ public class metControllerMines : MonoBehaviour
 				
 				if (scoreNum < maxScoreNum)
 				{
-					ratio = 1 + ((float)(loopNum - scoreNum)/(float)loopNum) * speedRatio;
+					ratio = 1 + ((float)(loopNum - scoreNum)/loopNum) * speedRatio;
 				}
 			}
 			else
@@ -384,7 +384,7 @@ public class metControllerMines : MonoBehaviour
 				// In challenge mode the score counts up from 200 without limit, so the ratio keeps
 				// rising. With speedRatio 0.2 and scoreNum 150, the ratio is 1 + (50/100)*0.2 =
 				// 1.1.
-				ratio = 1 + ((float)(200 - scoreNum)/(float)maxScoreNum) * speedRatio;
+				ratio = 1 + ((float)(200 - scoreNum)/maxScoreNum) * speedRatio;
 			}
 			
 			

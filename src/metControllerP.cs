@@ -224,20 +224,20 @@ public class metControllerP : MonoBehaviour
 			globalXOffset		= screenWidth/6.5f;	
 		}
 		
-		xOffset1		= ((float)screenLeft + (genRnd() * (float)screenWidth/5.0f))-globalXOffset;
-		xOffset2		= ((float)screenLeft + (genRnd() * (float)screenWidth/5.0f))-globalXOffset;
-		xOffset3		= ((float)screenLeft + (genRnd() * (float)screenWidth/5.0f))-globalXOffset;
-		xOffset4		= ((float)screenLeft + (genRnd() * (float)screenWidth/5.0f))-globalXOffset;
-		xOffset5		= ((float)screenLeft + (genRnd() * (float)screenWidth/5.0f))-globalXOffset;
+		xOffset1		= (screenLeft + (genRnd() * screenWidth/5.0f))-globalXOffset;
+		xOffset2		= (screenLeft + (genRnd() * screenWidth/5.0f))-globalXOffset;
+		xOffset3		= (screenLeft + (genRnd() * screenWidth/5.0f))-globalXOffset;
+		xOffset4		= (screenLeft + (genRnd() * screenWidth/5.0f))-globalXOffset;
+		xOffset5		= (screenLeft + (genRnd() * screenWidth/5.0f))-globalXOffset;
 		
-		xOffsetBig1		= ((float)screenLeft + (genRndBig() * (float)screenWidth/3.0f));
-		xOffsetBig2		= ((float)screenLeft + (genRndBig() * (float)screenWidth/3.0f));
-		xOffsetBig3		= ((float)screenLeft + (genRndBig() * (float)screenWidth/3.0f));
+		xOffsetBig1		= (screenLeft + (genRndBig() * screenWidth/3.0f));
+		xOffsetBig2		= (screenLeft + (genRndBig() * screenWidth/3.0f));
+		xOffsetBig3		= (screenLeft + (genRndBig() * screenWidth/3.0f));
 		
-		xOffsetIcicle1		= ((float)screenLeft + (genRndIce() * (float)screenWidth/4.0f));
-		xOffsetIcicle2		= ((float)screenLeft + (genRndIce() * (float)screenWidth/4.0f));
-		xOffsetIcicle3		= ((float)screenLeft + (genRndIce() * (float)screenWidth/4.0f));
-		xOffsetIcicle4		= ((float)screenLeft + (genRndIce() * (float)screenWidth/4.0f));
+		xOffsetIcicle1		= (screenLeft + (genRndIce() * screenWidth/4.0f));
+		xOffsetIcicle2		= (screenLeft + (genRndIce() * screenWidth/4.0f));
+		xOffsetIcicle3		= (screenLeft + (genRndIce() * screenWidth/4.0f));
+		xOffsetIcicle4		= (screenLeft + (genRndIce() * screenWidth/4.0f));
 		
 		screenPos1.x = xOffset1;
 		screenPos2.x = xOffset2;
@@ -413,12 +413,12 @@ public class metControllerP : MonoBehaviour
 				{
 					if(scoreNum < maxScoreNum)
 					{
-						speedScale = 1.0f+(((float)maxScoreNum - scoreNum)/(float)maxScoreNum)*speedRatio;
+						speedScale = 1.0f+(((float)maxScoreNum - scoreNum)/maxScoreNum)*speedRatio;
 					}
 				}
 				else
 				{
-					speedScale = 1.0f+(((float)scoreNum)/(float)maxScoreNum)*speedRatio;
+					speedScale = 1.0f+(((float)scoreNum)/maxScoreNum)*speedRatio;
 				}
 
 				// Pixels per frame are scaled to the screen height against an 800 px baseline. At
@@ -526,12 +526,12 @@ public class metControllerP : MonoBehaviour
 				{
 					if(scoreNum < maxScoreNum)
 					{
-						speedScale = 1.0f+(((float)maxScoreNum - scoreNum)/(float)maxScoreNum)*speedRatio;
+						speedScale = 1.0f+(((float)maxScoreNum - scoreNum)/maxScoreNum)*speedRatio;
 					}
 				}
 				else
 				{
-					speedScale = 1.0f+(((float)scoreNum)/(float)maxScoreNum)*speedRatio;
+					speedScale = 1.0f+(((float)scoreNum)/maxScoreNum)*speedRatio;
 				}
 				float move 			= speed * speedScale * Time.deltaTime * (Screen.height/800.0f);
 				if(!phaseEnded1)
@@ -610,12 +610,12 @@ public class metControllerP : MonoBehaviour
 				{
 					if(scoreNum < maxScoreNum)
 					{
-						speedScale = 1.0f+(((float)maxScoreNum - scoreNum)/(float)maxScoreNum)*speedRatio;
+						speedScale = 1.0f+(((float)maxScoreNum - scoreNum)/maxScoreNum)*speedRatio;
 					}
 				}
 				else
 				{
-					speedScale = 1.0f+(((float)scoreNum)/(float)maxScoreNum)*speedRatio;
+					speedScale = 1.0f+(((float)scoreNum)/maxScoreNum)*speedRatio;
 				}
 				float move 			= speed * speedScale * Time.deltaTime * (Screen.height/800.0f);
 				if(!phaseEnded1)
@@ -1392,7 +1392,7 @@ public class metControllerP : MonoBehaviour
 			
 			// The lane is 1 to 4 fifths of the 9:16 column, so a meteor never starts on the
 			// column's edge. globalXOffset shifts lanes left when side movement is on.
-			screenPos.x 	= (float)screenLeft + (genRnd() * (float)screenWidth/5.0f) - globalXOffset;
+			screenPos.x 	= screenLeft + (genRnd() * screenWidth/5.0f) - globalXOffset;
 			metMoveX = screenPos.x;
 			lastMeteor	= metNum;
 		}
@@ -1439,7 +1439,7 @@ public class metControllerP : MonoBehaviour
 			}
 			
 			// Big meteors use lane 1 or 2 of thirds of the column, so they stay off the edges.
-			screenPos.x 	= (float)screenLeft + (genRndBig() * (float)screenWidth/3.0f);
+			screenPos.x 	= screenLeft + (genRndBig() * screenWidth/3.0f);
 			metMoveX = screenPos.x;
 			lastMeteorBig	= metNum;
 		}
@@ -1490,7 +1490,7 @@ public class metControllerP : MonoBehaviour
 			}
 			
 			// Icicles use lanes 1 to 3 of quarters of the column.
-			screenPos.x 	= (float)screenLeft + (genRndIce() * (float)screenWidth/4.0f);
+			screenPos.x 	= screenLeft + (genRndIce() * screenWidth/4.0f);
 			metMoveX = screenPos.x;
 			lastMeteorIcicle	= metNum;
 		}

@@ -404,10 +404,10 @@ public class metControllerRP : MonoBehaviour
 
 				if (!gameSettings.challengeLevel) {
 					if (scoreNum < maxScoreNum) {
-						speedScale = 1f + (float)(maxScoreNum - scoreNum) / (float)maxScoreNum  * speedRatio;
+						speedScale = 1f + (float)(maxScoreNum - scoreNum) / maxScoreNum  * speedRatio;
 					}
 				} else {
-					speedScale = 1f + (float)scoreNum / (float)maxScoreNum * speedRatio;
+					speedScale = 1f + (float)scoreNum / maxScoreNum * speedRatio;
 				}
 
 				// Movement is scaled to an 800-pixel-tall screen, so objects take the same time to
@@ -512,10 +512,10 @@ public class metControllerRP : MonoBehaviour
 			
 				if (!gameSettings.challengeLevel) {
 					if (scoreNum < maxScoreNum) {
-						speedScale = 1f + (float)(maxScoreNum - scoreNum) / (float)maxScoreNum  * speedRatio;
+						speedScale = 1f + (float)(maxScoreNum - scoreNum) / maxScoreNum  * speedRatio;
 					} 
 				} else {
-					speedScale = 1f + (float)scoreNum / (float)maxScoreNum * speedRatio;
+					speedScale = 1f + (float)scoreNum / maxScoreNum * speedRatio;
 				}
 
 				float speedMove = speed * speedScale * Time.deltaTime * (Screen.height / 800f);
@@ -589,10 +589,10 @@ public class metControllerRP : MonoBehaviour
 			
 				if (!gameSettings.challengeLevel) {
 					if (scoreNum < maxScoreNum) {
-						speedScale = 1f + (float)(maxScoreNum - scoreNum) / (float)maxScoreNum  * speedRatio;
+						speedScale = 1f + (float)(maxScoreNum - scoreNum) / maxScoreNum  * speedRatio;
 					} 
 				} else {
-					speedScale = 1f + (float)scoreNum / (float)maxScoreNum * speedRatio;
+					speedScale = 1f + (float)scoreNum / maxScoreNum * speedRatio;
 				}
 
 				float speedMove = speed * speedScale * Time.deltaTime * (Screen.height / 800f);

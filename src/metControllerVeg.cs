@@ -219,11 +219,11 @@ public class metControllerVeg : MonoBehaviour {
 			}
 			if (!gameSettings.challengeLevel) {
 				if (scoreNum < maxScoreNum) {
-					speedScale = 1 + (float)(maxScoreNum - scoreNum) / (float)maxScoreNum * speedRatio;
+					speedScale = 1 + (float)(maxScoreNum - scoreNum) / maxScoreNum * speedRatio;
 				}
 			}
 			else {
-				speedScale = 1 + (float)scoreNum / (float)maxScoreNum * speedRatio;
+				speedScale = 1 + (float)scoreNum / maxScoreNum * speedRatio;
 			}
 			
 			// Speed is given for an 800 px tall screen and scaled, so fall time is the same on any

@@ -260,13 +260,13 @@ public class radialmetController : MonoBehaviour
           // In normal levels the meteors speed up as the count falls toward zero. For example,
           // with maxScoreNum 100, scoreNum 40 and speedRatio 0.2, the scale is 1 + 60/100*0.2 =
           // 1.12. On easy, speedRatio is 0, so the scale stays at 1.
-          speedScale = 1.0f + (float)(maxScoreNum-scoreNum)/(float)maxScoreNum*speedRatio;
+          speedScale = 1.0f + (float)(maxScoreNum-scoreNum)/maxScoreNum*speedRatio;
         }
       }else {
         // In challenge mode the count rises with each hit, so speed grows with it. For example,
         // level5 with maxScoreNum 10, scoreNum 5 and speedRatio 0.4 gives 1.2. Past maxScoreNum
         // the scale keeps growing without bound.
-        speedScale = 1.0f + (float)scoreNum/(float)maxScoreNum*speedRatio;
+        speedScale = 1.0f + (float)scoreNum/maxScoreNum*speedRatio;
       }
       if (scoreNum <= 0 && !gameSettings.challengeLevel){
         scoreNum = 0;

@@ -340,19 +340,19 @@ public class radialmetControllerAll : MonoBehaviour {
 			if(!gameSettings.challengeLevel)
 			{
 				if(scoreNum < maxScoreNum)
-						speedScale = 1f + ((float)(maxScoreNum - scoreNum) / (float)maxScoreNum) * speedRatio;
+						speedScale = 1f + ((float)(maxScoreNum - scoreNum) / maxScoreNum) * speedRatio;
 			}
 			else
 			{
 				// In challenge levels meteors speed up as the score rises toward 100. Example:
 				// scoreNum 50, speedRatio 0.4 gives 1 + 0.5*0.4 = 1.2.
-				speedScale = 1f + ((float)scoreNum / (float)maxScoreNum) * speedRatio;
+				speedScale = 1f + ((float)scoreNum / maxScoreNum) * speedRatio;
 			}
 
 			
 				// Vertical pixel step, scaled so the speed is tuned for an 800 px tall screen.
 				// Example: speed 180, factor 1, 800 px screen gives 180 px per second.
-				float move = (speed * speedScale) * Time.deltaTime * ((float)Screen.height / 800f);
+				float move = (speed * speedScale) * Time.deltaTime * (Screen.height / 800f);
 
 				// Meteors 1 and 5 keep y at half the screen height, so they only travel sideways
 				// and get no vertical step.
@@ -373,7 +373,7 @@ public class radialmetControllerAll : MonoBehaviour {
 				screenPos8.y = (meteorMove8);
 			
 				// Horizontal pixel step, scaled in the same way but for a 480 px wide screen.
-				float moveX = (speedX * speedScale) * Time.deltaTime * ((float)Screen.width / 480f);
+				float moveX = (speedX * speedScale) * Time.deltaTime * (Screen.width / 480f);
 			
 				// Meteors 3 and 7 keep x at half the screen width, so they only travel vertically
 				// and get no horizontal step.

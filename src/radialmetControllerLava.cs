@@ -345,10 +345,10 @@ public class radialmetControllerLava : MonoBehaviour {
 				}
 				if (!gameSettings.challengeLevel) {
 					if (scoreNum < maxScoreNum) {
-						speedScale = 1.0f + (((float)maxScoreNum-(float)scoreNum)/(float)maxScoreNum)*speedRatio;
+						speedScale = 1.0f + (((float)maxScoreNum-scoreNum)/maxScoreNum)*speedRatio;
 					}
 				} else {
-					speedScale = 1.0f + (((float)scoreNum)/(float)maxScoreNum)*speedRatio;
+					speedScale = 1.0f + (((float)scoreNum)/maxScoreNum)*speedRatio;
 				}
 
 				// This is checked every frame until endGame sets gameEnded.
