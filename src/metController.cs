@@ -132,10 +132,10 @@ public class metController : MonoBehaviour {
 		sheepAnim = sheepLbl.GetComponent<Animator>();
 		
 		if (gameSettings.challengeLevel) {
-			UISprite go = scoreLbl.GetComponent<UISprite>();
-			go.enabled = false;
-			UISprite go1 = scoreChLbl.GetComponent<UISprite>();
-			go1.enabled = true;
+			UISprite metLbl = scoreLbl.GetComponent<UISprite>();
+			metLbl.enabled = false;
+			UISprite metChLbl = scoreChLbl.GetComponent<UISprite>();
+			metChLbl.enabled = true;
 		}
 		
 		if (Application.loadedLevelName == "level1")

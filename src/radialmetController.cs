@@ -123,10 +123,10 @@ public class radialmetController : MonoBehaviour
     metAnim = scoreLbl.GetComponent<Animator>();
     sheepAnim = sheepLbl.GetComponent<Animator>();
     if (gameSettings.challengeLevel){
-      UISprite mS = scoreLbl.GetComponent<UISprite>();
-      mS.enabled = false;
-      UISprite mE = scoreChLbl.GetComponent<UISprite>();
-      mE.enabled = true;
+      UISprite metLbl = scoreLbl.GetComponent<UISprite>();
+      metLbl.enabled = false;
+      UISprite metChLbl = scoreChLbl.GetComponent<UISprite>();
+      metChLbl.enabled = true;
     }
     if (Application.loadedLevelName == "level5"){
       //level 5 objs
