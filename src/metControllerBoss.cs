@@ -137,11 +137,11 @@ public class metControllerBoss : MonoBehaviour
 
         if(gameSettings.challengeLevel)
         {
-                UISprite scoreTemp = scoreLbl.GetComponent<UISprite>();
-                scoreTemp.enabled = false;
+                UISprite metLbl = scoreLbl.GetComponent<UISprite>();
+                metLbl.enabled = false;
 
-                UISprite scoreTemp2 = scoreChLbl.GetComponent<UISprite>();
-                scoreTemp2.enabled = true;
+                UISprite metChLbl = scoreChLbl.GetComponent<UISprite>();
+                metChLbl.enabled = true;
 
         }
         // Expects two BoxCollider2D on this object. The one with positive centre y is the top
